@@ -164,10 +164,7 @@ public class ArcherGetsHit : MonoBehaviour {
 		{
 			ShowHealthBar ();
 			archerHealth = archerHealth - 0.5f;
-			// Here the fill drops by the remaining health, not by 0.5: from full, health becomes
-			// 0.5 and the fill 1 minus 0.5 = 0.5; a second splash gives health 0 and the fill
-			// stays 0.5.
-			unitHealthFill.fillAmount = unitHealthFill.fillAmount - archerHealth;
+			unitHealthFill.fillAmount = archerHealth;
 		}
 
         if (other.gameObject.tag == "EnemyDetectorEvil")

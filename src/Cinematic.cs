@@ -877,6 +877,10 @@ public class Cinematic : MonoBehaviour {
             }
 			// Each *Private flag makes its tip fire only once per scene, even though the static
 			// flag stays true.
+			if(ManaPickUp.firstManaCollected == true && firstManaCollectedPrivate == true){
+				StartCoroutine (tipDialogues02 ());
+				firstManaCollectedPrivate = false;
+			}
 			if(SpellButtonsUI.knightAvailable == true && knightAvailablePrivate == true){
 				StartCoroutine (tipDialogues03 ());
                 knightAvailablePrivate = false;

@@ -562,9 +562,7 @@ public class EvilWizard : MonoBehaviour {
         {
             if (emergencySkeletonTop02 == true)
             {
-                // This check reads SpawnUnitsScript.mana, while the skeleton cost is taken from
-                // evilMana.
-                if (SpawnUnitsScript.mana >= 100 && skeletonWarriorAvailable == true)
+                if (SpawnUnitsScript.evilMana >= 100 && skeletonWarriorAvailable == true)
                 {
                     if (rowTop02EmergencySlab != null && !rowTop02EmergencySlab.GetComponent<SlabCollider>().occupied && !rowTop02EmergencySlab.GetComponent<SlabCollider>().knightIsWalkingOver
                     && rowTop02EmergencySlab.GetComponent<SlabCollider>().knightEnemyDTonMe == false)
@@ -592,7 +590,7 @@ public class EvilWizard : MonoBehaviour {
 
             if (emergencySkeletonTop01 == true)
             {
-                if (SpawnUnitsScript.mana >= 100 && skeletonWarriorAvailable == true)
+                if (SpawnUnitsScript.evilMana >= 100 && skeletonWarriorAvailable == true)
                 {
                     if (rowTop01EmergencySlab != null && !rowTop01EmergencySlab.GetComponent<SlabCollider>().occupied && !rowTop01EmergencySlab.GetComponent<SlabCollider>().knightIsWalkingOver
                         && rowTop01EmergencySlab.GetComponent<SlabCollider>().knightEnemyDTonMe == false)
@@ -618,7 +616,7 @@ public class EvilWizard : MonoBehaviour {
 
             if (emergencySkeletonCenter == true)
             {
-                if (SpawnUnitsScript.mana >= 100 && skeletonWarriorAvailable == true)
+                if (SpawnUnitsScript.evilMana >= 100 && skeletonWarriorAvailable == true)
                 {
                     if (rowCenterEmergencySlab != null && !rowCenterEmergencySlab.GetComponent<SlabCollider>().occupied && !rowCenterEmergencySlab.GetComponent<SlabCollider>().knightIsWalkingOver
                         && rowCenterEmergencySlab.GetComponent<SlabCollider>().knightEnemyDTonMe == false)
@@ -644,7 +642,7 @@ public class EvilWizard : MonoBehaviour {
 
             if (emergencySkeletonBottom01 == true)
             {
-                if (SpawnUnitsScript.mana >= 100 && skeletonWarriorAvailable == true)
+                if (SpawnUnitsScript.evilMana >= 100 && skeletonWarriorAvailable == true)
                 {
                     if (rowBottom01EmergencySlab != null && !rowBottom01EmergencySlab.GetComponent<SlabCollider>().occupied && !rowBottom01EmergencySlab.GetComponent<SlabCollider>().knightIsWalkingOver
                         && rowBottom01EmergencySlab.GetComponent<SlabCollider>().knightEnemyDTonMe == false)
@@ -670,7 +668,7 @@ public class EvilWizard : MonoBehaviour {
 
             if (emergencySkeletonBottom02 == true)
             {
-                if (SpawnUnitsScript.mana >= 100 && skeletonWarriorAvailable == true)
+                if (SpawnUnitsScript.evilMana >= 100 && skeletonWarriorAvailable == true)
                 {
                     if (rowBottom02EmergencySlab != null && !rowBottom02EmergencySlab.GetComponent<SlabCollider>().occupied && !rowBottom02EmergencySlab.GetComponent<SlabCollider>().knightIsWalkingOver
                         && rowBottom02EmergencySlab.GetComponent<SlabCollider>().knightEnemyDTonMe == false)
@@ -866,7 +864,7 @@ public class EvilWizard : MonoBehaviour {
                                     if (currentSlab.GetComponent<SlabCollider>().rowTop02 == true && FightModeScript.top02FinalSlab == true)
                                     {
                                         SpawnCrystalRepeatChunk();
-                                        checkForConqueredRowCases = 0;
+                                        checkForConqueredRowCases = 1;
                                     }
                                     else
                                     {
@@ -877,7 +875,7 @@ public class EvilWizard : MonoBehaviour {
                                     if (currentSlab.GetComponent<SlabCollider>().rowTop01 == true && FightModeScript.top01FinalSlab == true)
                                     {
                                         SpawnCrystalRepeatChunk();
-                                        checkForConqueredRowCases = 0;
+                                        checkForConqueredRowCases = 1;
                                     }
                                     else
                                     {
@@ -888,7 +886,7 @@ public class EvilWizard : MonoBehaviour {
                                     if (currentSlab.GetComponent<SlabCollider>().rowCenter == true && FightModeScript.centerFinalSlab == true)
                                     {
                                         SpawnCrystalRepeatChunk();
-                                        checkForConqueredRowCases = 0;
+                                        checkForConqueredRowCases = 1;
                                     }
                                     else
                                     {
@@ -899,7 +897,7 @@ public class EvilWizard : MonoBehaviour {
                                     if (currentSlab.GetComponent<SlabCollider>().rowBottom01 == true && FightModeScript.bottom01FinalSlab == true)
                                     {
                                         SpawnCrystalRepeatChunk();
-                                        checkForConqueredRowCases = 0;
+                                        checkForConqueredRowCases = 1;
                                     }
                                     else
                                     {
@@ -910,7 +908,7 @@ public class EvilWizard : MonoBehaviour {
                                     if (currentSlab.GetComponent<SlabCollider>().rowBottom02 == true && FightModeScript.bottom02FinalSlab == true)
                                     {
                                         SpawnCrystalRepeatChunk();
-                                        checkForConqueredRowCases = 0;
+                                        checkForConqueredRowCases = 1;
                                     }
                                     else
                                     {

@@ -162,7 +162,7 @@ public class PowerCrystal : MonoBehaviour {
 				GetComponent<BoxCollider>().enabled = false;
 				GameObject.Find ("UnitVanishGlobalSFX").GetComponent<AudioSource> ().Play ();
 
-				hideHealthBar ();
+				StartCoroutine (hideHealthBar ());
 				destroyed = true;
 				Instantiate (crystalPop, explodePos.position, Quaternion.identity);
 				Instantiate (blueExplosion, mySlab.transform.position, Quaternion.identity);
@@ -177,7 +177,7 @@ public class PowerCrystal : MonoBehaviour {
 				mySlab.GetComponent<SlabCollider> ().occupied = false;
 				GetComponent<BoxCollider>().enabled = false;
 				enemyDetectorGoodBridge.GetComponent<EnemyDetector> ().attackPowerCrystal = false;
-				hideHealthBar ();
+				StartCoroutine (hideHealthBar ());
 				Instantiate (crystalPop, explodePos.position, Quaternion.identity);
 				Instantiate (blueExplosion, mySlab.transform.position, Quaternion.identity);
 				EvilWizard.spawnedEvilCrystals -= 1;
@@ -251,7 +251,7 @@ public class PowerCrystal : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hides the bar after 4 s, but only when started with StartCoroutine.
+	/// Hides the bar after 4 s.
 	/// </summary>
 	IEnumerator hideHealthBar ()
 	{
@@ -360,7 +360,7 @@ public class PowerCrystal : MonoBehaviour {
 	{
 		if (unitHealthFill.fillAmount <= 0) {
 			
-			hideHealthBar ();
+			StartCoroutine (hideHealthBar ());
 			GetComponent<BoxCollider>().enabled = false;
 			mySlab.GetComponent<SlabCollider> ().occupied = false;
 			Instantiate (crystalPop, explodePos.position, Quaternion.identity);
@@ -576,7 +576,7 @@ public class PowerCrystal : MonoBehaviour {
 			GetComponent<BoxCollider>().enabled = false;
 			GameObject.Find ("UnitVanishGlobalSFX").GetComponent<AudioSource> ().Play ();
 
-			hideHealthBar ();
+			StartCoroutine (hideHealthBar ());
 			destroyed = true;
 			Instantiate (crystalPop, explodePos.position, Quaternion.identity);
 			Instantiate (blueExplosion, mySlab.transform.position, Quaternion.identity);

@@ -12,8 +12,8 @@ public class ShopScript : MonoBehaviour {
 	public Text coinTextUI;
 	public Sprite buyButton5_Red, buyButton10_Red, buyButton5_Green, buyButton10_Green;
 	/// <summary>
-	/// Static, so it is shared by every ShopScript and outlives a scene reload; once OkShopButton
-	/// clears it, nothing shown here sets it back to true.
+	/// Static, so it is shared by every ShopScript and outlives a scene reload; ShowShopUI sets it
+	/// and OkShopButton clears it.
 	/// </summary>
 	public static bool shopScreenActive = true;
 
@@ -101,6 +101,7 @@ public class ShopScript : MonoBehaviour {
 
 	//****BUTTON FUNCTIONS********************************************************
 	public void ShowShopUI(){
+		shopScreenActive = true;
 		shopBG_UI.enabled = true;
 		teslaTower_BuyButtonUI.enabled = true;
 		fireArrows_BuyButtonUI.enabled = true;
