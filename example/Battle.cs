@@ -342,6 +342,7 @@ public class Battle
 			s.freezingAmmoIcon = Build.Button("FreezingAmmoIcon");
 			s.rageOfThorIcon = Build.Button("RageOfThorIcon");
 			s.selectorUI = new GameObject("SelectorUI", typeof(RectTransform)).AddComponent<Image>();
+			s.selectorUI.enabled = false;
 		});
 		blogLink = Build.Script<ThankYouScript>(cinematic.blogLink.gameObject, t =>
 		{
