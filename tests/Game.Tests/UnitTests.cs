@@ -1,0 +1,193 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Knights, skeleton warriors, melee, archers, catapults and fireballs (JOBS.md 8 to 13).
+/// </summary>
+public class UnitTests : GameTest
+{
+	[Fact]
+	public void AKnightWalksItsLaneConquersTheRedSlabsAndCompletesTheRow()
+	{
+		Battle battle = StartBattle();
+		SpawnUnitsScript.mana = 100;
+		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
+		Assert.True(Play.Until(() => knight.isConquering, 5f));
+		Assert.Equal(0.97f, knight.transform.position.x, 3);
+		Play.Seconds(2.5f);
+		Assert.InRange(knight.ConqueringChargerBar.fillAmount, 0.48f, 0.52f);
+		Assert.Matches("^(49|50|51)%$", knight.percentage.text);
+
+		Assert.True(Play.Until(() => battle.Slab(0.97f, 0f).CompareTag("GoodSlabs"), 3f));
+		Assert.Equal("SlabGood01 (1)", battle.Slab(0.97f, 0f).name);
+		Assert.True(Play.Until(() => battle.Slab(2.92f, 0f).CompareTag("GoodSlabs"), 15f));
+		Assert.Equal("SlabGood02 (1)", battle.Slab(2.92f, 0f).name);
+		Assert.True(Play.Until(() => FightModeScript.centerFinalSlab, 30f));
+		Play.Seconds(0.2f);
+		Assert.True(battle.Slab(-6.83f, 0f).transform.root.GetChild(2).GetComponent<ParticleSystem>().IsAlive());
+		Assert.True(Play.Until(() => !knight, 2f));
+		Assert.Equal(8, Count("GoodSlabs"));
+		Assert.NotNull(Find("Coin(Clone)"));
+		Assert.NotNull(Find("ManaPickUp(Clone)"));
+	}
+
+	[Fact]
+	public void ASkeletonWalksTowardsThePlayerAndConquersTheBlueSlabs()
+	{
+		Battle battle = StartBattle();
+		skeletonWarriorScript skeleton = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).GetComponent<skeletonWarriorScript>();
+		Play.Seconds(2.9f);
+		Assert.Equal(0.97f, skeleton.transform.position.x, 3);
+		Assert.True(Play.Until(() => skeleton.isConquering, 3f));
+		Assert.Equal(-0.98f, skeleton.transform.position.x, 3);
+		Assert.True(Play.Until(() => Count("EvilSlabs") == 5, 6f));
+
+		Assert.True(Play.Until(() => FightModeScript.centerFinalSlab, 60f));
+		Assert.Equal(-6.83f, skeleton.transform.position.x, 3);
+		Assert.Equal(8, Count("EvilSlabs"));
+	}
+
+	[Fact]
+	public void AKnightAndASkeletonTradeBlowsUntilOneDiesForTenPointsAndSinks()
+	{
+		Battle battle = StartBattle(2);
+		SpawnUnitsScript.mana = 100;
+		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
+		skeletonWarriorScript skeleton = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).GetComponent<skeletonWarriorScript>();
+		Assert.True(Play.Until(() => skeleton.dead || knight.knightDead, 30f));
+
+		Assert.True(skeleton.dead);
+		Assert.True(knight.knightHealth < 1f);
+		Assert.Equal(knight.knightHealth, knight.unitHealthFill.fillAmount);
+		Assert.Equal(0f, skeleton.unitHealthFill.fillAmount);
+		Assert.Equal(10, SpawnUnitsScript.score);
+		Assert.Equal(-1, EvilWizard.spawnedSkeletons);
+		Play.Frame();
+		Assert.NotNull(Find("Coin(Clone)"));
+		Assert.True(Play.Until(() => !skeleton, 5f));
+	}
+
+	[Fact]
+	public void ArchersShootArrowsAlongTheirLane()
+	{
+		Battle battle = StartBattle(2);
+		SpawnUnitsScript.mana = 100;
+		GameObject archer = Summon(battle, 3, -0.98f);
+		PowerCrystal crystal = SpawnEvil(battle, battle.prefabs.evilCrystal, 4.87f).GetComponent<PowerCrystal>();
+		GameObject arrow = null;
+		Assert.True(Play.Until(() => (arrow = Find("ArrowBlue(Clone)")) != null, 3f));
+		Assert.True(arrow.transform.position.y > 1f);
+		Assert.True(Play.Until(() => crystal.unitHealthFill.fillAmount < 1f, 2f));
+		Assert.Equal(0.9f, crystal.unitHealthFill.fillAmount, 3);
+		Assert.True(Play.Until(() => !arrow, 3f));
+
+		SpawnEvil(battle, battle.prefabs.evilArcher, 2.92f);
+		Assert.True(Play.Until(() => Find("ArrowEvil(Clone)") != null, 5f));
+		Assert.True(Play.Until(() => archer.GetComponent<ArcherGetsHit>().archerHealth < 1f, 3f));
+		Assert.Equal(0.75f, archer.GetComponent<ArcherGetsHit>().archerHealth, 3);
+		Assert.True(Play.Until(() => !archer, 30f));
+		Assert.False(battle.Slab(-0.98f, 0f).GetComponent<SlabCollider>().occupied);
+	}
+
+	[Theory]
+	[InlineData(4.87f, false)]
+	[InlineData(0.97f, true)]
+	public void TheCatapultLobsAtFarTargetsRollsAtNearOnesAndTheRockHurts(float target, bool rolls)
+	{
+		Battle battle = StartBattle(4);
+		SpawnUnitsScript.mana = 150;
+		GameObject catapult = Summon(battle, 5, -2.93f);
+		PowerCrystal crystal = SpawnEvil(battle, battle.prefabs.evilCrystal, target).GetComponent<PowerCrystal>();
+		Rigidbody rock = catapult.transform.GetChild(5).GetComponent<Rigidbody>();
+		Vector3 rest = rock.transform.position;
+		Assert.True(Play.Until(() => rock.transform.position != rest, 5f));
+
+		Assert.Equal(rolls, rock.isKinematic);
+		Assert.True(Play.Until(() => crystal.unitHealthFill.fillAmount < 1f, 3f));
+		Assert.Equal(0.66f, crystal.unitHealthFill.fillAmount, 3);
+	}
+
+	[Fact]
+	public void AGoodCatapultRocksASkeletonInReachAndBreaksUnderItsSword()
+	{
+		Battle battle = StartBattle(4);
+		SpawnUnitsScript.mana = 150;
+		CatapultGood catapult = Summon(battle, 5, -4.88f).GetComponent<CatapultGood>();
+		skeletonWarriorScript skeleton = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).GetComponent<skeletonWarriorScript>();
+		Assert.True(Play.Until(() => catapult.proximityAttackActive, 20f));
+		Assert.True(Play.Until(() => skeleton.skeletonWarriorHealth < 1f, 3f));
+		Assert.Equal(0.5f, skeleton.skeletonWarriorHealth, 3);
+
+		Assert.True(Play.Until(() => catapult.destroyed, 15f));
+		Assert.Equal(0f, catapult.unitHealthFill.fillAmount);
+		Play.Seconds(2.1f);
+		Assert.False(battle.Slab(-4.88f, 0f).GetComponent<SlabCollider>().occupied);
+		Play.Seconds(4f);
+		Assert.False(catapult);
+	}
+
+	[Fact]
+	public void TheEvilCatapultBitesAndSpitsAcidAtKnightsAndDiesOfItsWounds()
+	{
+		Battle battle = StartBattle(4);
+		SpawnUnitsScript.mana = 100;
+		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
+		CatapultEvil catapult = SpawnEvil(battle, battle.prefabs.evilCatapult, 0.97f).GetComponent<CatapultEvil>();
+		Play.Frame();
+		Collider bite = catapult.transform.GetChild(8).GetComponent<Collider>();
+		Collider acid = catapult.transform.GetChild(6).GetComponent<Collider>();
+		knight.SendMessage("OnTriggerEnter", bite);
+		Assert.Equal(0.85f, knight.knightHealth, 3);
+		acid.SendMessage("OnTriggerEnter", knight.GetComponent<Collider>());
+		Assert.Equal(0.35f, knight.knightHealth, 3);
+		Assert.True(Play.Until(() => catapult.GetComponent<Animation>().IsPlaying("ShortAttack"), 3f));
+
+		catapult.ReduceHealth(1f);
+		Play.Frame();
+		Assert.True(catapult.destroyed);
+		Assert.True(catapult.GetComponent<Animation>().IsPlaying("Death"));
+		Assert.True(Play.Until(() => !catapult, 3.5f));
+		Assert.False(battle.Slab(0.97f, 0f).GetComponent<SlabCollider>().occupied);
+	}
+
+	[Fact]
+	public void TheEnergyBallFliesFromTheStaffToTheClickedEnemyAndSplashes()
+	{
+		Battle battle = StartBattle(3);
+		skeletonWarriorScript target = SpawnEvil(battle, battle.prefabs.skeleton, 2.92f).GetComponent<skeletonWarriorScript>();
+		skeletonWarriorScript neighbour = SpawnEvil(battle, battle.prefabs.skeleton, 2.92f, 2.03f).GetComponent<skeletonWarriorScript>();
+		SpawnUnitsScript.mana = 200;
+		battle.slots[3].slot04();
+		Play.Frame();
+		Assert.True(Host.Mouse(target.gameObject, "OnMouseDown"));
+		Play.Frame();
+		GameObject ball = Find("EnergyBall(Clone)");
+		Assert.True(Vector3.Distance(battle.spawnUnits.wizardStaff.position, ball.transform.position) < 0.5f);
+		Assert.Equal(0, SpawnUnitsScript.mana);
+		Assert.True(SpawnUnitsScript.chargeEnergyBallUI);
+
+		Assert.True(Play.Until(() => target.dead, 2f));
+		Assert.Equal(0f, target.skeletonWarriorHealth);
+		Assert.True(neighbour.skeletonWarriorHealth < 1f && !neighbour.dead);
+		Play.Frame();
+		Assert.False(ball);
+	}
+
+	[Fact]
+	public void TheEvilWizardsFireballKillsTheUnitItsDetectorFinds()
+	{
+		Battle battle = StartBattle(3);
+		SpawnUnitsScript.mana = 100;
+		Knight knight = Summon(battle, 2, -2.93f).GetComponent<Knight>();
+		SpawnUnitsScript.evilMana = 200;
+		GameObject.Find("FireBallEnemyDetector").GetComponent<BoxCollider>().enabled = true;
+		Play.Frame();
+		Play.Frame();
+		Assert.Equal(0, SpawnUnitsScript.evilMana);
+		Assert.NotNull(Find("EvilFireBall(Clone)"));
+		Assert.True(battle.evilWizard.GetComponent<Animation>().IsPlaying("FireBall_Center"));
+
+		Assert.True(Play.Until(() => !knight, 3f));
+		Assert.False(battle.Slab(-2.93f, 0f).GetComponent<SlabCollider>().occupied);
+	}
+}
