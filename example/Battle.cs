@@ -31,6 +31,7 @@ public class Battle
 	public ThankYouScript blogLink;
 	public ConqueredRowFX[] rows = new ConqueredRowFX[5];
 	public GameObject destroySelector;
+	public SwipeCtrls swipes;
 
 	public Battle()
 	{
@@ -275,6 +276,9 @@ public class Battle
 			c.bottom01RowFXSwitcher = rowSwitchers[3];
 			c.bottom02RowFXSwitcher = rowSwitchers[4];
 		});
+		GameObject swipeControls = Build.Object("SwipeControls");
+		swipes = Build.Script<SwipeCtrls>(swipeControls, s => s.camAnims = rig);
+		Build.Script<SwipeCtrls2>(swipeControls, s => s.swipeCtrlScript = swipeControls);
 		Play.OnClipEnd(camAnims, "VictoryLvl01", "ShowVictoryUI");
 		Play.OnClipEnd(camAnims, "DefeatLvl01", "ShowDefeatUI");
 		Build.Script<WizardCollisions>(wizard, w => w.camAnims = rig);

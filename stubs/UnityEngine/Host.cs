@@ -225,9 +225,17 @@ namespace UnityEngine
 				Call(script, "OnEnable");
 		}
 
+		/// <summary>
+		/// Scripts wake the first time their object becomes active; later they get OnEnable and
+		/// OnDisable as it turns on and off.
+		/// </summary>
 		internal static void ActivationChanged(GameObject go, bool wasActive)
 		{
-			if (!wasActive && go.activeInHierarchy && InScene(go))
+			if (wasActive == go.activeInHierarchy || !InScene(go))
+				return;
+			if (wasActive)
+				DisableTree(go);
+			else
 				AwakenTree(go);
 		}
 
@@ -236,9 +244,31 @@ namespace UnityEngine
 			if (!go.activeSelf)
 				return;
 			foreach (Component component in go.components.ToArray())
-				Awaken(component);
+			{
+				if (component is MonoBehaviour script && script.awoken)
+				{
+					if (script.enabled)
+						Call(script, "OnEnable");
+				}
+				else
+					Awaken(component);
+			}
 			foreach (Transform child in go.transform.children.ToArray())
 				AwakenTree(child.gameObject);
+		}
+
+		static void DisableTree(GameObject go)
+		{
+			foreach (Component component in go.components.ToArray())
+			{
+				if (component is MonoBehaviour script && script.awoken && script.enabled)
+					Call(script, "OnDisable");
+			}
+			foreach (Transform child in go.transform.children.ToArray())
+			{
+				if (child.gameObject.activeSelf)
+					DisableTree(child.gameObject);
+			}
 		}
 
 		static MethodInfo FindMethod(Type type, string name, int maxParameters)
