@@ -83,6 +83,9 @@ namespace UnityEngine
 
 		static bool RayBox(Vector3 origin, Vector3 dir, Vector3 min, Vector3 max, out float distance)
 		{
+			distance = 0f;
+			if (origin.x > min.x && origin.x < max.x && origin.y > min.y && origin.y < max.y && origin.z > min.z && origin.z < max.z)
+				return false;
 			float near = 0f;
 			float far = float.PositiveInfinity;
 			float[] o = { origin.x, origin.y, origin.z };
@@ -94,10 +97,7 @@ namespace UnityEngine
 				if (Math.Abs(d[axis]) < 1E-08f)
 				{
 					if (o[axis] < lo[axis] || o[axis] > hi[axis])
-					{
-						distance = 0f;
 						return false;
-					}
 					continue;
 				}
 				float t1 = (lo[axis] - o[axis]) / d[axis];
@@ -106,7 +106,7 @@ namespace UnityEngine
 				far = Math.Min(far, Math.Max(t1, t2));
 			}
 			distance = near;
-			return near <= far && near > 0f;
+			return near <= far;
 		}
 	}
 
