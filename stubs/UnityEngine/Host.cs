@@ -23,7 +23,7 @@ namespace UnityEngine
 		public static TextWriter log = Console.Out;
 		// Host-only: exceptions thrown by scripts; Unity logs them and carries on, and so does this.
 		public static readonly List<Exception> exceptions = new List<Exception>();
-		public static int frameCount { get; private set; }
+		static int frameCount;
 
 		/// <summary>
 		/// Host-only: removes every object, coroutine and pending input, as loading a scene does.
@@ -106,16 +106,6 @@ namespace UnityEngine
 
 			RemoveDestroyed();
 			ClearInput();
-		}
-
-		/// <summary>
-		/// Host-only: frames of deltaTime until seconds have passed.
-		/// </summary>
-		public static void Run(float seconds, float deltaTime)
-		{
-			int frames = (int)Math.Round(seconds / deltaTime);
-			for (int i = 0; i < frames; i++)
-				Step(deltaTime);
 		}
 
 		// Host-only: input for the next frame.
@@ -463,7 +453,7 @@ namespace UnityEngine
 		/// public fields, an engine component's whole state); references into the original point
 		/// into the copy. The copy's root is named "X(Clone)" and wakes once it is complete.
 		/// </summary>
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -478,11 +468,8 @@ namespace UnityEngine
 					((Component)pair.Value).CloneFrom(from);
 				}
 			}
-			if (position.HasValue)
-			{
-				root.transform.position = position.Value;
-				root.transform.rotation = rotation.Value;
-			}
+			root.transform.position = position;
+			root.transform.rotation = rotation;
 			foreach (GameObject go in made)
 			{
 				Register(go);

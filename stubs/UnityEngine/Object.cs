@@ -52,11 +52,6 @@ namespace UnityEngine
 			return name;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Host.Clone(original, null, null);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Host.Clone(original, position, rotation);
@@ -81,8 +76,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] components)
 		{

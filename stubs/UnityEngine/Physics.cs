@@ -116,10 +116,9 @@ namespace UnityEngine
 
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1f;
 
 		/// <summary>
-		/// The force acts over the next physics step.
+		/// The force acts over the next physics step on a body of mass 1.
 		/// </summary>
 		public void AddForce(Vector3 force)
 		{
@@ -133,7 +132,7 @@ namespace UnityEngine
 				pendingForce = Vector3.zero;
 				return;
 			}
-			velocity += pendingForce / mass * Time.fixedDeltaTime + Physics.gravity * deltaTime;
+			velocity += pendingForce * Time.fixedDeltaTime + Physics.gravity * deltaTime;
 			pendingForce = Vector3.zero;
 			transform.position = transform.position + velocity * deltaTime;
 		}

@@ -28,6 +28,14 @@ public class SpellTests : GameTest
 		Assert.Equal(new Vector3(-4.88f, 0.142f, 0f), ghost.transform.position);
 		Host.Mouse(slab, "OnMouseExit");
 		Assert.Equal(new Vector3(0f, -30f, 0f), ghost.transform.position);
+		Host.Mouse(slab, "OnMouseEnter");
+		Host.MouseButton(1, true);
+		Play.Frame();
+		Host.MouseButton(1, false);
+		Assert.Equal(new Vector3(0f, -30f, 0f), ghost.transform.position);
+		Assert.False(battle.spawnUnits.spell01Selected);
+		crystal.slot01();
+		Play.Seconds(1f);
 
 		Host.Mouse(slab, "OnMouseDown");
 		Play.Seconds(5f);

@@ -36,6 +36,7 @@ public class WizardTests : GameTest
 		Play.Seconds(10f);
 
 		Assert.Equal(crystals + more, EvilWizard.spawnedEvilCrystals);
+		Assert.Equal(0, EvilWizard.spawnedSkeletons);
 	}
 
 	[Fact]
