@@ -316,8 +316,9 @@ public class Battle
 			s.playButton = Build.Button("PlayButton");
 			s.exitButton = Build.Button("ExitButton");
 		});
-		Build.Object("Title").AddComponent<Animator>();
-		title = Build.Script<TitleScript>(GameObject.Find("Title"));
+		GameObject titleGO = Build.Object("Title");
+		titleGO.AddComponent<Animator>();
+		title = Build.Script<TitleScript>(titleGO);
 
 		// The shop, the specials bar and the thank-you screen's links.
 		GameObject explainer = new GameObject("ExplainDialogueBG", typeof(RectTransform));
