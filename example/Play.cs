@@ -147,10 +147,8 @@ public static class Play
 		foreach (Tuple<Collider, Collider> pair in now)
 		{
 			string message = touching.Remove(pair) ? "OnTriggerStay" : "OnTriggerEnter";
-			if (pair.Item1 && pair.Item2)
-				Host.Touch(pair.Item1.gameObject, message, pair.Item2);
-			if (pair.Item1 && pair.Item2)
-				Host.Touch(pair.Item2.gameObject, message, pair.Item1);
+			Host.Touch(pair.Item1.gameObject, message, pair.Item2);
+			Host.Touch(pair.Item2.gameObject, message, pair.Item1);
 		}
 		foreach (Tuple<Collider, Collider> pair in touching)
 		{
