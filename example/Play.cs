@@ -17,9 +17,10 @@ public static class Play
 	static readonly string[] attacks = { "Attack01", "Attack02", "Attack03", "Attack04", "Attack 01", "Attack 02", "Attack 03" };
 
 	// The camera whose view sends OnBecameVisible and OnBecameInvisible, and how far it sees
-	// to either side; none in the battle.
+	// to either side and up or down; none in the battle.
 	public static Transform viewer;
 	public static float viewHalfWidth = 30f;
+	public static float viewHalfHeight = 10f;
 
 	public static void NewScene()
 	{
@@ -163,8 +164,8 @@ public static class Play
 	}
 
 	/// <summary>
-	/// A renderer is seen while its object is within viewHalfWidth of the camera on x; coming
-	/// into view sends OnBecameVisible, leaving it OnBecameInvisible.
+	/// A renderer is seen while its object is within viewHalfWidth of the camera on x and
+	/// viewHalfHeight on y; coming into view sends OnBecameVisible, leaving it OnBecameInvisible.
 	/// </summary>
 	static void Sight()
 	{
@@ -173,7 +174,8 @@ public static class Play
 		{
 			foreach (Renderer renderer in go.GetComponents<Renderer>())
 			{
-				if (renderer.enabled && Math.Abs(go.transform.position.x - viewer.position.x) <= viewHalfWidth)
+				if (renderer.enabled && Math.Abs(go.transform.position.x - viewer.position.x) <= viewHalfWidth
+					&& Math.Abs(go.transform.position.y - viewer.position.y) <= viewHalfHeight)
 					visible.Add(renderer);
 			}
 		}

@@ -131,16 +131,17 @@ public static class Program
 		Play.Until(() => (top = Math.Max(top, hero.transform.position.y)) > 0f && hero.transform.position.y == 0f, 5f);
 		Say("Tap on the left: a jump " + top.ToString("0.0") + " high, landed at x " + hero.transform.position.x.ToString("0.0"));
 
-		Fruit fruit = null;
+		FruitScript fruit = null;
 		Play.Until(() =>
 		{
-			fruit = Host.SceneObjects().Select(go => go.GetComponent<Fruit>()).FirstOrDefault(f => f != null
+			fruit = Host.SceneObjects().Select(go => go.GetComponent<FruitScript>()).FirstOrDefault(f => f != null
 				&& f.transform.position.x > hero.transform.position.x + 2f && f.transform.position.x < hero.transform.position.x + 10f);
 			return fruit != null;
 		}, 10f);
 		Host.SetTouches(new Touch { position = runner.ScreenPoint(fruit.transform.position), phase = TouchPhase.Began });
+		float x = fruit.transform.position.x;
 		Play.Frame();
-		Say("Tap on a fruit at x " + fruit.transform.position.x.ToString("0.0") + ": it was told to move at " + fruit.moveSpeed);
+		Say("Tap on a fruit at x " + x.ToString("0.0") + ": it flies up at " + fruit.moveSpeed);
 
 		// The player jumps the gaps, so the run ends on an enemy or an obstacle.
 		Play.Until(() =>
@@ -151,6 +152,7 @@ public static class Program
 				Host.SetTouches(new Touch { position = new Vector2(100f, 100f), phase = TouchPhase.Began });
 			return runner.mains.gameState == GameState.GameOver;
 		}, 120f);
+		Say("The fruit has flown out of view and is gone: " + (fruit == null));
 		bool laugh = Host.SceneObjects().Any(go => go.GetComponent<EnemyBehaviourScript>() != null && go.GetComponent<EnemyBehaviourScript>().character.IsPlaying("Laugh"));
 		Say("The run ends at x " + hero.transform.position.x.ToString("0.0") + " on " + (laugh ? "an enemy, which laughs" : hero.character.IsPlaying("Death") ? "an obstacle" : "a gap")
 			+ ": " + runner.mains.gameState + ", the hero falls " + hero.character.IsPlaying("Death") + "; platform piece " + runner.generate.lastPFIdx + " was placed last");

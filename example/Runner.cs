@@ -1,20 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Placeholder for the fruit prefab's own script, which is not among the scripts: it only keeps
-/// what the hero's tap told it.
-/// </summary>
-public class Fruit : MonoBehaviour
-{
-	public float moveSpeed;
-
-	void CanFruitMove(float speed)
-	{
-		moveSpeed = speed;
-	}
-}
-
-/// <summary>
 /// The runner scene: "GameManager" with the game state and the level generator and its prefabs,
 /// the hero, the following camera "MainCamGO", the first platform piece and the two hills
 /// "Mountain1" and "Mountain2". The hero runs along +x on the ground at y 0.
@@ -36,7 +22,7 @@ public class Runner
 		GameObject fruit = Build.Prefab("Fruit").Tagged("Fruit");
 		Build.Box(fruit, 0.6f, 0.6f, 0.6f);
 		fruit.AddComponent<MeshRenderer>();
-		fruit.AddComponent<Fruit>();
+		fruit.AddComponent<FruitScript>();
 		GameObject obstacle = Build.Prefab("Obstacle").Tagged("Obstacle");
 		Build.Box(obstacle, 1f, 1.5f, 1f, 0.75f);
 		obstacle.AddComponent<ObstacleSpawned>();

@@ -1034,6 +1034,8 @@ public class Cinematic : MonoBehaviour {
         dialogueText.enabled = true;
         okButtonTutTips.enabled = true;
            if (skipTips == false) {
+				skipTipsButton.GetComponent<Image> ().enabled = true;
+				skipTipsButton.GetComponent<Button> ().enabled = true;
 				StartCoroutine (tipDialogues01 ());
 			}
 	}
@@ -1102,6 +1104,7 @@ public class Cinematic : MonoBehaviour {
     IEnumerator tipDialogues02 (){
         if (skipTips == false) {
             okButtonTutTips.enabled = true;
+			DialogueOn02 ();
 		dialogueText.text = string.Empty + "Keep it up!  Spawn a Knight with 100 mana.";
             yield return new WaitForSeconds(5.5f);
 			if(skipTips == true){

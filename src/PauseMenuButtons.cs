@@ -38,6 +38,7 @@ public class PauseMenuButtons : MonoBehaviour {
 
 	public void RestartButton()
 	{
+		menuButton.GetComponent<MenuButton> ().toggleMenu ();
 		Cinematic.restart = true;
 	}
 

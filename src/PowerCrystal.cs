@@ -219,14 +219,16 @@ public class PowerCrystal : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Frees the slab and lowers the player crystal count after a short delay so the explosion
-	/// effects can start first.
+	/// Frees the slab and, for a player crystal, lowers the player crystal count after a short
+	/// delay so the explosion effects can start first.
 	/// </summary>
 	IEnumerator Destroyed ()
 	{
 		yield return new WaitForSeconds (0.25f);
 		mySlab.GetComponent<SlabCollider> ().occupied = false;
-		SpawnUnitsScript.spawnedPowerCrystalsGood -= 1;
+		if (thisIsGoodPowerCrystal == true) {
+			SpawnUnitsScript.spawnedPowerCrystalsGood -= 1;
+		}
 		Destroy (gameObject);
 	}
 
@@ -353,13 +355,19 @@ public class PowerCrystal : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Breaks the crystal once health is 0 or less; each caller runs it again after its own damage,
-	/// so every hit that empties health triggers it.
+	/// Breaks the crystal once health is 0 or less. An enemy crystal's break lowers the enemy
+	/// crystal count and awards 10 points here, unless the fireball hit has already done so.
 	/// </summary>
 	void destructionByProjectile ()
 	{
 		if (unitHealthFill.fillAmount <= 0) {
 			
+			if (thisIsGoodPowerCrystal == false && destroyed == false) {
+				EvilWizard.spawnedEvilCrystals -= 1;
+				SpawnUnitsScript.score += 10;
+				SpawnUnitsScript.scoreDisplay.text = "Score: " + SpawnUnitsScript.score;
+			}
+			destroyed = true;
 			StartCoroutine (hideHealthBar ());
 			GetComponent<BoxCollider>().enabled = false;
 			mySlab.GetComponent<SlabCollider> ().occupied = false;

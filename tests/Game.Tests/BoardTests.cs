@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -81,14 +82,22 @@ public class BoardTests : GameTest
 		Battle battle = StartBattle();
 		Cinematic cinematic = battle.cinematic;
 		Play.Seconds(2.1f);
+		Assert.True(cinematic.skipTipsButton.GetComponent<Image>().enabled && cinematic.skipTipsButton.GetComponent<Button>().enabled);
 		cinematic.OkButtonTutTips();
 		Assert.True(battle.evilWizard.spawn);
 		Assert.False(cinematic.dialogueText.enabled);
-
-		cinematic.SkipTipButton();
 		ManaPickUp.firstManaCollected = true;
 		Play.Frame();
-		Assert.NotEqual("Keep it up!  Spawn a Knight with 100 mana.", cinematic.dialogueText.text);
+		Assert.Equal("Keep it up!  Spawn a Knight with 100 mana.", cinematic.dialogueText.text);
+		Assert.True(cinematic.dialogueBG.enabled && cinematic.dialogueTitle.enabled && cinematic.dialogueText.enabled);
+
+		cinematic.SkipTipButton();
+		Assert.False(cinematic.dialogueText.enabled || cinematic.skipTipsButton.GetComponent<Button>().enabled);
+		SpawnUnitsScript.mana = 100;
+		Play.Frame();
+		Play.Frame();
+		Assert.False(cinematic.dialogueText.enabled);
+		Assert.DoesNotContain("Nice!", cinematic.dialogueText.text);
 		Assert.True(cinematic.slot01.enabled && cinematic.slot02.enabled);
 	}
 

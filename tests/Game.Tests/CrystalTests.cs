@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,6 +41,7 @@ public class CrystalTests : GameTest
 		Assert.True(SpawnUnitsScript.fireBallGoodCollision);
 		Play.Seconds(0.3f);
 		Assert.False(crystal);
+		Assert.Equal(0, SpawnUnitsScript.spawnedPowerCrystalsGood);
 		Assert.False(battle.Slab(4.87f, 0f).GetComponent<SlabCollider>().occupied);
 	}
 
@@ -60,6 +62,19 @@ public class CrystalTests : GameTest
 		Assert.False(crystal);
 		Assert.Equal(0, SpawnUnitsScript.spawnedPowerCrystalsGood);
 		Assert.False(battle.Slab(-0.98f, 0f).GetComponent<SlabCollider>().occupied);
+
+		// Broken by a splash after arrows, it breaks once: one explosion on its slab.
+		Transform slab = battle.Slab(-6.83f, 0f).transform;
+		crystal = Object.Instantiate(battle.prefabs.goodCrystal, slab.GetChild(0).position, Quaternion.identity).GetComponent<PowerCrystal>();
+		SpawnUnitsScript.spawnedPowerCrystalsGood = 1;
+		Play.Frame();
+		for (int i = 0; i < 5; i++)
+			crystal.SendMessage("OnTriggerEnter", Hit(battle.prefabs.arrowEvil));
+		crystal.SendMessage("OnTriggerEnter", Hit(battle.prefabs.damageRangeEvil));
+		Play.Seconds(0.3f);
+		Assert.False(crystal);
+		Assert.Single(Host.SceneObjects().Where(go => go.name == "Effect(Clone)" && go.transform.position == slab.position));
+		Assert.Equal(0, SpawnUnitsScript.spawnedPowerCrystalsGood);
 	}
 
 	/// <summary>

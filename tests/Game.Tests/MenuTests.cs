@@ -132,9 +132,14 @@ public class MenuTests : GameTest
 		Assert.True(down.enabled && !up.enabled);
 		battle.restartButton.ButtonUp();
 		Assert.True(up.enabled && !down.enabled);
+		SpawnUnitsScript.mana = 80;
 		battle.restartButton.RestartButton();
-		Assert.True(Cinematic.restart);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(battle.menuButton.menuBG.enabled);
+		Play.Seconds(3f);
+		Assert.Equal(50, SpawnUnitsScript.mana);
 
+		battle.menuButton.toggleMenu();
 		battle.exitButton.ExitButton();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(battle.cinematic.dialogueBG.enabled);

@@ -52,14 +52,16 @@ public class RunnerTests : GameTest
 		Tap(100f, 650f);
 		Assert.Equal(0f, HighestJump(hero, 0.5f));
 
-		Fruit fruit = All<Fruit>().Find(f => f.transform.position.x > hero.transform.position.x + 2f);
+		FruitScript fruit = All<FruitScript>().Find(f => f.transform.position.x > hero.transform.position.x + 2f);
 		Tap(100f, runner.ScreenPoint(fruit.transform.position).y);
 		Play.Frame();
 		Assert.Equal(0f, fruit.moveSpeed);
 		Vector2 onScreen = runner.ScreenPoint(fruit.transform.position);
+		float y = fruit.transform.position.y;
 		Tap(onScreen.x, onScreen.y);
-		Play.Frame();
-		Assert.Equal(20f, fruit.moveSpeed);
+		Play.Seconds(0.25f);
+		Assert.InRange(fruit.transform.position.y - y, 4.5f, 5.5f);
+		Assert.True(Play.Until(() => fruit == null, 1f));
 	}
 
 	[Theory]
@@ -127,7 +129,7 @@ public class RunnerTests : GameTest
 	{
 		Runner runner = new Runner();
 		Play.Frame();
-		int objects = All<Fruit>().Count + All<EnemyBehaviourScript>().Count;
+		int objects = All<FruitScript>().Count + All<EnemyBehaviourScript>().Count;
 		Assert.InRange(objects, 6, 9);
 		Assert.Single(All<EnemyBehaviourScript>());
 

@@ -97,6 +97,7 @@ public class UnitTests : GameTest
 		Battle battle = StartBattle(4);
 		SpawnUnitsScript.mana = 150;
 		GameObject catapult = Summon(battle, 5, -2.93f);
+		EvilWizard.spawnedEvilCrystals = 1;
 		PowerCrystal crystal = SpawnEvil(battle, battle.prefabs.evilCrystal, target).GetComponent<PowerCrystal>();
 		Rigidbody rock = catapult.transform.GetChild(5).GetComponent<Rigidbody>();
 		Vector3 rest = rock.transform.position;
@@ -105,6 +106,14 @@ public class UnitTests : GameTest
 		Assert.Equal(rolls, rock.isKinematic);
 		Assert.True(Play.Until(() => crystal.unitHealthFill.fillAmount < 1f, 3f));
 		Assert.Equal(0.66f, crystal.unitHealthFill.fillAmount, 3);
+		// Two more rocks break it, and the break counts once.
+		rock.SendMessage("OnTriggerEnter", crystal.GetComponent<Collider>());
+		rock.SendMessage("OnTriggerEnter", crystal.GetComponent<Collider>());
+		Play.Seconds(0.3f);
+		Assert.False(crystal);
+		Assert.Equal(10, SpawnUnitsScript.score);
+		Assert.Equal(0, EvilWizard.spawnedEvilCrystals);
+		Assert.Equal(0, SpawnUnitsScript.spawnedPowerCrystalsGood);
 	}
 
 	[Fact]
