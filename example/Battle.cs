@@ -37,6 +37,11 @@ public class Battle
 	{
 		Play.weapons["SwordColliderKnight"] = new[] { new Vector3(1.5f, 0.75f, 0f), new Vector3(0.6f, 0.75f, 0f) };
 		Play.weapons["SwordColliderSkeletonWarrior"] = new[] { new Vector3(-1.5f, 0.75f, 0f), new Vector3(-0.6f, 0.75f, 0f) };
+		// The snake catapult bites the slab ahead and spits its acid two to seven slabs ahead.
+		Play.weapons["ShortAttackCollider"] = new[] { new Vector3(-1.95f, 0.5f, 0f), new Vector3(-1.2f, 0.5f, 0f) };
+		Play.shots["AcidShot"] = new Vector3(0f, 1f, 0f);
+		for (int slabs = 2; slabs <= 7; slabs++)
+			Play.landings["EvilCatapultLaunchtoSlab0" + slabs] = new Vector3(-1.95f * slabs, 0.75f, 0f);
 		foreach (string sound in new[] { "ButtonDownSFX_GO", "SelectSpellSFX", "CoinSFX_GO", "UnavailableSFX", "UnitVanishGlobalSFX",
 			"FireBallSpellExplosionSFX", "RewardSFX", "conquerSlabSFX", "UnitHitMoanSFX", "Die01SFX", "Hit03SFX", "CatapultExplodesSFX",
 			"CatapultFiresSFX", "CatapultRockHitsSFX", "EvilCatapultSpawnSFX", "EvilCatapultBite01SFX", "EvilCatapultBite02SFX",
@@ -107,7 +112,7 @@ public class Battle
 			s.camAnims = rig;
 			s.evilWizard = evilWizardGO;
 		});
-		Play.OnClipEnd(slabBuilder.GetComponent<Animation>(), "SlabAppeared18f", "AnimComplete");
+		Play.OnClip(slabBuilder.GetComponent<Animation>(), "SlabAppeared18f", "AnimComplete");
 
 		// The spell bar: each slot has its selected overlay (child 0) and recharge fill (child 1).
 		GameObject[] slotButtons = new GameObject[6];
@@ -279,8 +284,10 @@ public class Battle
 		GameObject swipeControls = Build.Object("SwipeControls");
 		swipes = Build.Script<SwipeCtrls>(swipeControls, s => s.camAnims = rig);
 		Build.Script<SwipeCtrls2>(swipeControls, s => s.swipeCtrlScript = swipeControls);
-		Play.OnClipEnd(camAnims, "VictoryLvl01", "ShowVictoryUI");
-		Play.OnClipEnd(camAnims, "DefeatLvl01", "ShowDefeatUI");
+		Intro(camAnims);
+		Play.OnClip(camAnims, "VictoryLvl01", "ShowVictoryUI");
+		Play.OnClip(camAnims, "DefeatLvl01", "GetDark", 1f);
+		Play.OnClip(camAnims, "DefeatLvl01", "ShowDefeatUI");
 		Build.Script<WizardCollisions>(wizard, w => w.camAnims = rig);
 		Build.Script<AnimEventsDummyScript>(wizardParent, a =>
 		{
@@ -359,6 +366,37 @@ public class Battle
 			t.pointerOverColor = new Color(1f, 0.8f, 0f);
 			t.pointerExitColor = new Color(1f, 1f, 1f);
 		});
+	}
+
+	/// <summary>
+	/// The intro's four camera shots and their events: the player's wizard and his line, the evil
+	/// wizard and his two lines, then the board deployed from the game view, the cinematic ending
+	/// at the last shot's end. Each shot's last event moves on to the next shot.
+	/// </summary>
+	static void Intro(Animation camAnims)
+	{
+		Build.Clip(camAnims, "Take00", 7f);
+		Play.OnClip(camAnims, "Take00", "focalDistanceTweakShot01", 0f);
+		Play.OnClip(camAnims, "Take00", "introResurrectFX", 0.5f);
+		Play.OnClip(camAnims, "Take00", "MagicBallOn_BlueWiz", 2f);
+		Play.OnClip(camAnims, "Take00", "playerIntroDialogue01", 3f);
+		Play.OnClip(camAnims, "Take00", "introShot02");
+		Build.Clip(camAnims, "Take01", 8f);
+		Play.OnClip(camAnims, "Take01", "playerIntroDialogue01pt2", 0.5f);
+		Play.OnClip(camAnims, "Take01", "MagicBallOff_BlueWiz", 6f);
+		Play.OnClip(camAnims, "Take01", "JumpToEvilWizShot");
+		Build.Clip(camAnims, "Take02", 13f);
+		Play.OnClip(camAnims, "Take02", "MagicBallOn_EvilWiz", 0.5f);
+		Play.OnClip(camAnims, "Take02", "EnemyIntroDialogue01_pt1", 1f);
+		Play.OnClip(camAnims, "Take02", "EnemyIntroDialogue01_pt2", 7f);
+		Play.OnClip(camAnims, "Take02", "EnemyIntroDialogue02", 7f);
+		Play.OnClip(camAnims, "Take02", "MagicBallOff_EvilWiz", 12f);
+		Play.OnClip(camAnims, "Take02", "Shot03");
+		Build.Clip(camAnims, "Take03", 12f);
+		Play.OnClip(camAnims, "Take03", "DeployGoodBlocks", 0.5f);
+		Play.OnClip(camAnims, "Take03", "evilWizDeploysGridAnim", 6f);
+		Play.OnClip(camAnims, "Take03", "DeployEvilBlocks", 6.5f);
+		Play.OnClip(camAnims, "Take03", "CinematicEnded");
 	}
 
 	/// <summary>

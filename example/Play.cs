@@ -3,18 +3,31 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Unity's part around the frames: before each frame the physics messages (which colliders
-/// touch) and what the camera sees, after it the animation events of clips that ended.
+/// Unity's part around the frames: before each frame what the clips do to weapons and shots, the
+/// physics messages (which colliders touch) and what the camera sees, after it the animation
+/// events of the clips.
 /// </summary>
 public static class Play
 {
 	public const float Delta = 1f / 60f;
 
+	/// <summary>
+	/// An event stored in a clip, and where the clip was at the last frame (-1 when it did not
+	/// play).
+	/// </summary>
+	class ClipEvent
+	{
+		public Animation animation;
+		public string clip;
+		public string method;
+		public float time;
+		public float last = -1f;
+	}
+
 	static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 	static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
-	static readonly List<Tuple<Animation, string, string>> clipEvents = new List<Tuple<Animation, string, string>>();
-	static readonly HashSet<Tuple<Animation, string, string>> clipsPlaying = new HashSet<Tuple<Animation, string, string>>();
-	static readonly string[] attacks = { "Attack01", "Attack02", "Attack03", "Attack04", "Attack 01", "Attack 02", "Attack 03" };
+	static readonly List<ClipEvent> clipEvents = new List<ClipEvent>();
+	static readonly string[] attacks = { "Attack01", "Attack02", "Attack03", "Attack04", "Attack 01", "Attack 02", "Attack 03", "ShortAttack" };
 
 	// The camera whose view sends OnBecameVisible and OnBecameInvisible, and how far it sees
 	// to either side and up or down; none in the battle.
@@ -28,46 +41,76 @@ public static class Play
 		touching.Clear();
 		seen.Clear();
 		clipEvents.Clear();
-		clipsPlaying.Clear();
 		weapons.Clear();
+		shots.Clear();
+		landings.Clear();
 		viewer = null;
 	}
 
 	/// <summary>
-	/// An animation event at the end of a clip: when the clip stops, the method is sent.
+	/// An animation event stored in a clip at a time (its end where none is given): when the clip
+	/// plays past it, the method is sent. A clip stopped before then sends nothing.
 	/// </summary>
-	public static void OnClipEnd(Animation animation, string clip, string method)
+	public static void OnClip(Animation animation, string clip, string method, float time = float.MaxValue)
 	{
-		clipEvents.Add(Tuple.Create(animation, clip, method));
+		clipEvents.Add(new ClipEvent { animation = animation, clip = clip, method = method, time = time });
 	}
 
-	// What the attack clips do to a unit's weapon, by the weapon's name: in the second half of an
-	// attack clip of the unit it is out at the first local position, otherwise back at the second.
+	// What the attack clips do to a unit's weapon, by the weapon's name: from a quarter of an
+	// attack clip of the unit on it is out at the first local position, otherwise back at the
+	// second.
 	public static readonly Dictionary<string, Vector3[]> weapons = new Dictionary<string, Vector3[]>();
+
+	// What the launch clips do to a shot: where the shot rests, by its name, and where each
+	// launch clip lands it, by the clip's name (both local). While its own animation plays a
+	// launch clip, the shot flies there in an arc 3 high.
+	public static readonly Dictionary<string, Vector3> shots = new Dictionary<string, Vector3>();
+	public static readonly Dictionary<string, Vector3> landings = new Dictionary<string, Vector3>();
 
 	public static void Frame(float deltaTime = Delta)
 	{
 		foreach (GameObject go in Host.SceneObjects())
 		{
-			if (!weapons.TryGetValue(go.name, out Vector3[] poses))
-				continue;
-			Animation unit = go.transform.root.GetComponent<Animation>();
-			bool striking = false;
-			foreach (string clip in attacks)
-				striking |= unit.IsPlaying(clip) && unit[clip].time >= unit[clip].length * 0.5f;
-			go.transform.localPosition = striking ? poses[0] : poses[1];
+			if (weapons.TryGetValue(go.name, out Vector3[] poses))
+			{
+				Animation unit = go.transform.root.GetComponent<Animation>();
+				bool striking = false;
+				foreach (string clip in attacks)
+					striking |= unit.IsPlaying(clip) && unit[clip].time >= unit[clip].length * 0.25f;
+				go.transform.localPosition = striking ? poses[0] : poses[1];
+			}
+			if (shots.TryGetValue(go.name, out Vector3 rest))
+			{
+				Animation shot = go.GetComponent<Animation>();
+				go.transform.localPosition = rest;
+				foreach (KeyValuePair<string, Vector3> landing in landings)
+				{
+					if (!shot.IsPlaying(landing.Key))
+						continue;
+					float s = shot[landing.Key].time / shot[landing.Key].length;
+					go.transform.localPosition = Vector3.Lerp(rest, landing.Value, s) + Vector3.up * 12f * s * (1f - s);
+				}
+			}
 		}
 		Touches();
 		Host.Step(deltaTime);
 		if (viewer)
 			Sight();
-		foreach (Tuple<Animation, string, string> clipEvent in clipEvents.ToArray())
+		foreach (ClipEvent clipEvent in clipEvents.ToArray())
 		{
-			bool playing = clipEvent.Item1 && clipEvent.Item1.IsPlaying(clipEvent.Item2);
-			if (!playing && clipsPlaying.Remove(clipEvent) && clipEvent.Item1)
-				clipEvent.Item1.gameObject.SendMessage(clipEvent.Item3);
-			else if (playing)
-				clipsPlaying.Add(clipEvent);
+			if (!clipEvent.animation)
+				continue;
+			AnimationState state = clipEvent.animation[clipEvent.clip];
+			float at = Math.Min(clipEvent.time, state.length);
+			bool playing = clipEvent.animation.IsPlaying(clipEvent.clip);
+			float now = playing ? state.time : -1f;
+			// A clip that stopped ran out if this frame's step would take it past its end.
+			bool ranOut = !playing && clipEvent.last >= 0f && clipEvent.last + Time.deltaTime * state.speed >= state.length;
+			float from = now >= clipEvent.last ? clipEvent.last : -1f;
+			bool passed = playing ? from < at && at <= now : ranOut && clipEvent.last < at;
+			clipEvent.last = now;
+			if (passed)
+				clipEvent.animation.gameObject.SendMessage(clipEvent.method);
 		}
 	}
 
@@ -106,9 +149,10 @@ public static class Play
 	/// <summary>
 	/// Colliders whose boxes overlap touch; a character controller is a 1 x 2 x 1 box on its
 	/// feet. A trigger on either side gives OnTriggerEnter, then OnTriggerStay each frame, then
-	/// OnTriggerExit to both objects; a controller touching a solid collider gets
-	/// OnControllerColliderHit. Colliders of one object tree never touch each other, and a
-	/// collider switched off or removed leaves without OnTriggerExit, as in Unity.
+	/// OnTriggerExit to both objects; a controller that moved last frame and touches a solid
+	/// collider gets OnControllerColliderHit, as Move sends it. Colliders of one object tree never
+	/// touch each other, and a collider switched off or removed leaves without OnTriggerExit, as
+	/// in Unity.
 	/// </summary>
 	static void Touches()
 	{
@@ -137,13 +181,18 @@ public static class Play
 				if (mins[i].x > maxs[j].x || mins[j].x > maxs[i].x || mins[i].y > maxs[j].y || mins[j].y > maxs[i].y
 					|| mins[i].z > maxs[j].z || mins[j].z > maxs[i].z || a.transform.root == b.transform.root)
 					continue;
-				if (a is CharacterController && !b.isTrigger)
+				if (a is CharacterController movedA && movedA.moved && !b.isTrigger)
 					Host.Touch(a.gameObject, "OnControllerColliderHit", new ControllerColliderHit(b));
-				if (b is CharacterController && !a.isTrigger)
+				if (b is CharacterController movedB && movedB.moved && !a.isTrigger)
 					Host.Touch(b.gameObject, "OnControllerColliderHit", new ControllerColliderHit(a));
 				if (a.isTrigger || b.isTrigger)
 					now.Add(Tuple.Create(a, b));
 			}
+		}
+		foreach (Collider collider in colliders)
+		{
+			if (collider is CharacterController controller)
+				controller.moved = false;
 		}
 		foreach (Tuple<Collider, Collider> pair in now)
 		{

@@ -54,9 +54,16 @@ public static class Program
 		Say("Name \"Merlin\" typed, OK: stored \"" + PlayerPrefs.GetString("Name") + "\", intro Take00 playing " + start.cinematicAnims.IsPlaying("Take00")
 			+ ", menu hidden " + !start.GetComponent<Canvas>().enabled + ", Skip shown " + start.skipButton.enabled);
 
-		cinematic.SkipButton();
-		Play.Until(() => SlabScript.aSlabAppears >= 16, 30f);
-		Say("Skip: the board is built, " + Count("GoodSlabs") + " blue and " + Count("EvilSlabs") + " red slabs in the centre lane");
+		// The intro is watched through: its shots show the lines, then build the board.
+		string line = "";
+		Play.Until(() =>
+		{
+			Text shown = cinematic.dialogueIntroTextDisplay;
+			if (shown.enabled && shown.text != "" && shown.text != line)
+				Say(cinematic.playerNameT.text + ": \"" + (line = shown.text) + "\"");
+			return Cinematic.cinematicEnded;
+		}, 60f);
+		Say("The intro ends: the board is built, " + Count("GoodSlabs") + " blue and " + Count("EvilSlabs") + " red slabs in the centre lane");
 		Play.Until(() => cinematic.dialogueText.enabled && cinematic.dialogueText.text != "", 10f);
 		Say("Tip: \"" + cinematic.dialogueText.text + "\", arrow shown " + cinematic.arrowUI.enabled);
 

@@ -58,8 +58,9 @@ public class Runner
 		firstPiece = Object.Instantiate(generate.platformPrefabs[0], new Vector3(-10f, 0f, 0f), Quaternion.identity);
 		for (int i = 0; i < 2; i++)
 		{
+			// Each hill stands where the next mountain starts, so the one seen sends the other on.
 			hills[i] = Build.Object("Mountain" + (i + 1)).At(60f * i, 0f, 50f);
-			GameObject hill = Build.Object("Hill", hills[i].transform);
+			GameObject hill = Build.Object("Hill", hills[i].transform).At(60f, 0f, 0f);
 			hill.AddComponent<MeshRenderer>();
 			Build.Script<HillsScript>(hill);
 		}

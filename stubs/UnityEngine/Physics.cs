@@ -142,11 +142,15 @@ namespace UnityEngine
 	{
 		public bool isGrounded { get; private set; }
 
+		// Host-only: whether Move ran since the host last looked, for the collisions it reports.
+		public bool moved;
+
 		/// <summary>
 		/// Moves by motion; the ground at y 0 stops a downward move and grounds the controller.
 		/// </summary>
 		public void Move(Vector3 motion)
 		{
+			moved = true;
 			Vector3 next = transform.position + motion;
 			isGrounded = next.y <= 0f && motion.y <= 0f;
 			if (next.y < 0f)

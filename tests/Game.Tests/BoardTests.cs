@@ -183,9 +183,12 @@ public class BoardTests : GameTest
 		Assert.Equal("8", cinematic.evilSlabCountDisplay_Defeat.text);
 		Assert.Equal("0", cinematic.goodSlabCountDisplay_Defeat.text);
 		Assert.True(cinematic.wizard.transform.position.y < -10f);
+		Light light = cinematic.mainLight.GetComponent<Light>();
+		Assert.InRange(light.intensity, 0.3f, 0.5f);
 
 		cinematic.RestartButton_Defeat();
 		Assert.False(cinematic.defeatBG.enabled);
+		Assert.True(Play.Until(() => light.intensity == 1f, 5.5f));
 		Assert.True(Play.Until(() => SlabScript.aSlabAppears >= 16, 20f));
 		Assert.Equal(1, FightModeScript.level);
 		Assert.Equal(4, Count("GoodSlabs"));

@@ -49,38 +49,34 @@ public class MenuTests : GameTest
 	{
 		Battle battle = new Battle();
 		Cinematic cinematic = battle.cinematic;
-		GameObject rig = cinematic.gameObject;
+		Animation shots = cinematic.GetComponent<Animation>();
+		Text line = cinematic.dialogueIntroTextDisplay;
 		Play.Frame();
 		battle.startScreen.nameText.text = "Morgana";
 		battle.startScreen.nameEnteredOKButton();
 		Play.Frame();
 
-		rig.SendMessage("focalDistanceTweakShot01");
 		Play.Seconds(3f);
 		Assert.InRange(cinematic.camFX.GetComponent<DepthOfField>().focalLength, 3.2f, 3.6f);
-		rig.SendMessage("playerIntroDialogue01pt2");
+		Assert.True(Play.Until(() => shots.IsPlaying("Take01") && cinematic.dialogueIntroBG.enabled, 5f));
 		Assert.Equal("Morgana", cinematic.playerNameT.text);
-		Assert.StartsWith("I shall defend these lands", cinematic.dialogueIntroTextDisplay.text);
-		rig.SendMessage("EnemyIntroDialogue01_pt1");
-		Assert.Equal("Asag", cinematic.playerNameT.text);
-		rig.SendMessage("EnemyIntroDialogue01_pt2");
-		Assert.Equal("Embrace the dark!  You know there is no other choice.", cinematic.dialogueIntroTextDisplay.text);
-		rig.SendMessage("JumpToEvilWizShot");
-		Assert.True(rig.GetComponent<Animation>().IsPlaying("Take02"));
+		Assert.StartsWith("I shall defend these lands", line.text);
+		Assert.True(Play.Until(() => shots.IsPlaying("Take02"), 8f));
 		Assert.False(cinematic.dialogueIntroBG.enabled);
 		Assert.Equal(2.16f, cinematic.camFX.GetComponent<DepthOfField>().focalLength);
-		rig.SendMessage("Shot03");
-		Assert.True(rig.GetComponent<Animation>().IsPlaying("Take03"));
+		Assert.True(Play.Until(() => cinematic.dialogueIntroBG.enabled, 2f));
+		Assert.Equal("Asag", cinematic.playerNameT.text);
+		Assert.True(Play.Until(() => line.text == "Embrace the dark!  You know there is no other choice.", 7f));
+		Assert.True(Play.Until(() => shots.IsPlaying("Take03"), 7f));
 		Assert.Equal(65f, cinematic.camFX.GetComponent<Camera>().fieldOfView);
 
-		rig.SendMessage("DeployGoodBlocks");
-		Play.Seconds(5f);
-		Assert.Equal(4, Count("GoodSlabs"));
+		Assert.True(Play.Until(() => Count("GoodSlabs") == 4, 6f));
 		Assert.Equal(0, Count("EvilSlabs"));
-		rig.SendMessage("CinematicEnded");
-		Play.Seconds(2.5f);
-		Assert.Equal(4, Count("EvilSlabs"));
+		Assert.True(Play.Until(() => Count("EvilSlabs") == 4, 5f));
+		Assert.False(Cinematic.cinematicEnded);
+		Assert.True(Play.Until(() => Cinematic.cinematicEnded, 6f));
 		Assert.True(battle.evilWizard.startIdles);
+		Play.Seconds(2.1f);
 		Assert.Equal("Use Power Crystals to collect mana.", cinematic.dialogueText.text);
 	}
 

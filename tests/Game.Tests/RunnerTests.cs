@@ -83,7 +83,7 @@ public class RunnerTests : GameTest
 	}
 
 	[Fact]
-	public void EnemiesWalkOnceSeenAStompKillsAndATouchEndsTheRunWithALaugh()
+	public void EnemiesWalkOnceSeenAndAStompKills()
 	{
 		Runner runner = new Runner();
 		Play.Frame();
@@ -108,20 +108,42 @@ public class RunnerTests : GameTest
 			Assert.Equal(enemies[i].TypeOfEnemy() == 1 ? 1 : -1, System.Math.Sign(moved));
 		}
 
-		EnemyBehaviourScript target = enemies[0];
+		// The hero comes down on the head of an enemy out of the camera's sight.
+		ControllerScript hero = runner.hero;
+		Tap(100f, 100f);
+		Assert.True(Play.Until(() => hero.transform.position.y > 4f, 1f));
+		Assert.True(Play.Until(() => hero.transform.position.y < 3f, 2f));
+		Vector3 below = new Vector3(hero.transform.position.x, 0f, 0f);
+		EnemyBehaviourScript target = Object.Instantiate(runner.generate.enemyPrefab, below, Quaternion.identity).GetComponent<EnemyBehaviourScript>();
 		GameObject top = target.transform.GetChild(1).gameObject;
-		runner.hero.SendMessage("OnControllerColliderHit", new ControllerColliderHit(top.GetComponent<Collider>()));
-		Play.Frame();
-		Assert.True(target.character.IsPlaying("Death"));
+		Assert.True(Play.Until(() => target.character.IsPlaying("Death"), 0.5f));
 		Assert.False(top);
-		Assert.True(runner.hero.transform.position.y > 0f);
+		Assert.Equal(GameState.GameRunning, runner.mains.gameState);
+		float stomped = hero.transform.position.y;
+		Play.Frame();
+		Play.Frame();
+		Assert.True(hero.transform.position.y > stomped);
+	}
 
-		EnemyBehaviourScript other = enemies[1];
-		runner.hero.SendMessage("OnControllerColliderHit", new ControllerColliderHit(other.transform.GetChild(0).GetComponent<Collider>()));
+	[Fact]
+	public void ATouchEndsTheRunWithTheEnemysLaughOnce()
+	{
+		Runner runner = new Runner();
+		ControllerScript hero = runner.hero;
+		Play.Seconds(1f);
+		// An enemy seen just ahead of the hero, then in its way.
+		EnemyBehaviourScript enemy = Object.Instantiate(runner.generate.enemyPrefab, hero.transform.position + Vector3.right * 2f, Quaternion.identity).GetComponent<EnemyBehaviourScript>();
+		Play.Frame();
+		Assert.True(enemy.isvisible);
+		enemy.transform.position = hero.transform.position + Vector3.right * 0.6f;
+		Play.Frame();
 		Assert.Equal(GameState.GameOver, runner.mains.gameState);
-		Assert.True(other.character.IsPlaying("Laugh"));
+		Assert.True(enemy.character.IsPlaying("Laugh"));
+		Assert.True(hero.character.IsPlaying("Death"));
+		// Nothing moves any more, so neither clip starts again.
 		Play.Seconds(1.6f);
-		Assert.True(other.character.IsPlaying("LaughLoop"));
+		Assert.True(enemy.character.IsPlaying("LaughLoop"));
+		Assert.False(hero.character.IsPlaying("Death"));
 	}
 
 	[Fact]
@@ -168,10 +190,13 @@ public class RunnerTests : GameTest
 	{
 		Runner runner = new Runner();
 		Play.Frame();
-		Assert.Equal(new Vector3(0f, 0f, 50f), runner.hills[1].transform.position);
-		runner.hills[1].transform.position = new Vector3(40f, 0f, 50f);
-		runner.hills[1].transform.GetChild(0).SendMessage("OnBecameVisible", null);
-		Assert.Equal(new Vector3(40f, 0f, 50f), runner.hills[0].transform.position);
+		runner.camera.GetComponent<CameraFollow>().enabled = false;
+		Transform view = runner.camera.transform;
+		Assert.True(Play.Until(() => (view.position += Vector3.right).x >= 100f, 2f));
+		Assert.Equal(new Vector3(120f, 0f, 50f), runner.hills[0].transform.position);
+		Assert.Equal(new Vector3(60f, 0f, 50f), runner.hills[1].transform.position);
+		Assert.True(Play.Until(() => (view.position += Vector3.right).x >= 160f, 2f));
+		Assert.Equal(new Vector3(180f, 0f, 50f), runner.hills[1].transform.position);
 
 		runner.mains.gameState = GameState.GameOver;
 		float camera = runner.camera.transform.position.x;

@@ -54,7 +54,18 @@ public class UnitTests : GameTest
 		SpawnUnitsScript.mana = 100;
 		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
 		skeletonWarriorScript skeleton = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).GetComponent<skeletonWarriorScript>();
-		Assert.True(Play.Until(() => skeleton.dead || knight.knightDead, 30f));
+		// Attack03 and Attack04 hurt too: their sword is out 0.25 s in, when the script checks.
+		Animation swings = skeleton.GetComponent<Animation>();
+		float health = 1f;
+		int hurtBy03Or04 = 0;
+		Assert.True(Play.Until(() =>
+		{
+			if (knight.knightHealth < health && (swings.IsPlaying("Attack03") || swings.IsPlaying("Attack04")))
+				hurtBy03Or04++;
+			health = knight.knightHealth;
+			return skeleton.dead || knight.knightDead;
+		}, 30f));
+		Assert.True(hurtBy03Or04 > 0);
 
 		Assert.True(skeleton.dead);
 		Assert.True(knight.knightHealth < 1f);
@@ -62,8 +73,7 @@ public class UnitTests : GameTest
 		Assert.Equal(0f, skeleton.unitHealthFill.fillAmount);
 		Assert.Equal(10, SpawnUnitsScript.score);
 		Assert.Equal(-1, EvilWizard.spawnedSkeletons);
-		Play.Frame();
-		Assert.NotNull(Find("Coin(Clone)"));
+		Assert.True(Play.Until(() => Find("Coin(Clone)") != null, 1f));
 		Assert.True(Play.Until(() => !skeleton, 5f));
 	}
 
@@ -140,23 +150,21 @@ public class UnitTests : GameTest
 	{
 		Battle battle = StartBattle(4);
 		SpawnUnitsScript.mana = 100;
-		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
-		CatapultEvil catapult = SpawnEvil(battle, battle.prefabs.evilCatapult, 0.97f).GetComponent<CatapultEvil>();
-		Play.Frame();
-		Collider bite = catapult.transform.GetChild(8).GetComponent<Collider>();
-		Collider acid = catapult.transform.GetChild(6).GetComponent<Collider>();
-		knight.SendMessage("OnTriggerEnter", bite);
-		Assert.Equal(0.85f, knight.knightHealth, 3);
-		acid.SendMessage("OnTriggerEnter", knight.GetComponent<Collider>());
-		Assert.Equal(0.35f, knight.knightHealth, 3);
-		Assert.True(Play.Until(() => catapult.GetComponent<Animation>().IsPlaying("ShortAttack"), 3f));
+		Knight far = Summon(battle, 2, -4.88f).GetComponent<Knight>();
+		CatapultEvil catapult = SpawnEvil(battle, battle.prefabs.evilCatapult, 6.82f).GetComponent<CatapultEvil>();
+		Knight near = SpawnEvil(battle, battle.prefabs.knight, -0.98f, 2.03f).GetComponent<Knight>();
+		SpawnEvil(battle, battle.prefabs.evilCatapult, 2.92f, 2.03f);
+		Assert.True(Play.Until(() => near.knightHealth < 1f, 12f));
+		Assert.Equal(0.85f, near.knightHealth, 3);
+		Assert.True(Play.Until(() => far.knightHealth < 1f, 12f));
+		Assert.Equal(0.5f, far.knightHealth, 3);
 
 		catapult.ReduceHealth(1f);
 		Play.Frame();
 		Assert.True(catapult.destroyed);
 		Assert.True(catapult.GetComponent<Animation>().IsPlaying("Death"));
 		Assert.True(Play.Until(() => !catapult, 3.5f));
-		Assert.False(battle.Slab(0.97f, 0f).GetComponent<SlabCollider>().occupied);
+		Assert.False(battle.Slab(6.82f, 0f).GetComponent<SlabCollider>().occupied);
 	}
 
 	[Fact]
