@@ -65,7 +65,7 @@ public static class Program
 		}, 60f);
 		Say("The intro ends: the board is built, " + Count("GoodSlabs") + " blue and " + Count("EvilSlabs") + " red slabs in the centre lane");
 		Play.Until(() => cinematic.dialogueText.enabled && cinematic.dialogueText.text != "", 10f);
-		Say("Tip: \"" + cinematic.dialogueText.text + "\", arrow shown " + cinematic.arrowUI.enabled);
+		Say("Tip: \"" + cinematic.dialogueText.text + "\", arrow shown " + cinematic.arrowUI.enabled + ", Skip Tips shown " + cinematic.skipTipsButton.GetComponent<Button>().enabled);
 
 		battle.slots[0].slot01();
 		Play.Frame();
