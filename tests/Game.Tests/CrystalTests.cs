@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -73,7 +72,7 @@ public class CrystalTests : GameTest
 		crystal.SendMessage("OnTriggerEnter", Hit(battle.prefabs.damageRangeEvil));
 		Play.Seconds(0.3f);
 		Assert.False(crystal);
-		Assert.Single(Host.SceneObjects().Where(go => go.name == "Effect(Clone)" && go.transform.position == slab.position));
+		Assert.Single(Host.SceneObjects(), go => go.name == "Effect(Clone)" && go.transform.position == slab.position);
 		Assert.Equal(0, SpawnUnitsScript.spawnedPowerCrystalsGood);
 	}
 
