@@ -43,6 +43,7 @@ public class EnemyFarDetector : MonoBehaviour {
 	void OnTriggerExit(Collider other){
 		if (other.name == "SkeletonWarrior(Clone)") {
 			notAllowedToWalk = false;
+			askingPermissionToWalk = false;
 		}
 	}
 }

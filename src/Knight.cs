@@ -451,9 +451,8 @@ public class Knight : MonoBehaviour
 			// there is at most one attack coroutine running at a time.
 			if (restartAttack && !isConquering && !walking && !knightDead && !anims.IsPlaying("ConqueredSlab"))
 			{
-				// waitForAnim holds the length of the previous attack, or 0 on the first swing, in
-				// which case the next swing can start after a single frame.
-				StartCoroutine (knightAttacks (waitForAnim));
+				// 0 waits for the swing that knightAttacks picks to finish.
+				StartCoroutine (knightAttacks (0f));
 			}
 		}
 			
@@ -478,7 +477,7 @@ public class Knight : MonoBehaviour
 				switch (randomAttackTimeDelay) 
 				{
 				case 1:
-					StartCoroutine (knightAttacks (waitForAnim));
+					StartCoroutine (knightAttacks (0f));
 					break;
 				case 2:
 					StartCoroutine (knightAttacks (2.0f));
@@ -509,7 +508,7 @@ public class Knight : MonoBehaviour
 				switch (randomAttackTimeDelay) 
 				{
 				case 1:
-					StartCoroutine (knightAttacks (waitForAnim));
+					StartCoroutine (knightAttacks (0f));
 					break;
 				case 2:
 					StartCoroutine (knightAttacks (1.0f));
@@ -810,8 +809,8 @@ public class Knight : MonoBehaviour
 
 
 	/// <summary>
-	/// If the knight dies during the wait, restartAttack stays false, which blocks any further
-	/// attacks.
+	/// A time of 0 waits for the swing RandomAttack picks. If the knight dies during the wait,
+	/// restartAttack stays false, which blocks any further attacks.
 	/// </summary>
 	private IEnumerator knightAttacks (float time)
 	{
@@ -819,7 +818,7 @@ public class Knight : MonoBehaviour
 		
 		RandomAttack();
 		swordColliderCtrl.enabled = true;
-		yield return new WaitForSeconds (time);
+		yield return new WaitForSeconds (time > 0f ? time : waitForAnim);
 		
 		if (knightDead) yield break;
 

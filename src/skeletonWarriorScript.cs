@@ -73,6 +73,10 @@ public class skeletonWarriorScript : MonoBehaviour
 
 	public bool knightAttackPlaying;
 	public bool skeletonAttackPlaying;
+	// The pending delayed swings, one of each at a time, so death can stop them.
+	IEnumerator knightAttackTimer;
+	IEnumerator knightAttackSwing;
+	IEnumerator skeletonAttackTimer;
 
 	public GameObject deployFX;
 	Transform deployFXAligner;
@@ -268,8 +272,8 @@ public class skeletonWarriorScript : MonoBehaviour
 			InterruptConquering();
 			HideUnitHealthDisplay();
 
-			StopCoroutine (knightRandomAttacks (0));
-			StopCoroutine (knightAttackWait ());
+			if (knightAttackTimer != null) StopCoroutine (knightAttackTimer);
+			if (knightAttackSwing != null) StopCoroutine (knightAttackSwing);
 		}
 		
 
@@ -446,10 +450,11 @@ public class skeletonWarriorScript : MonoBehaviour
 		//skeleton Attacks
 		if(skeletonAttackPlaying == false && dead == false && skeletonHasAttacked == false && skeletonClearToAttack == true)
 		{
-			if(anims.IsPlaying("GetHit01") == false || anims.IsPlaying("GetHit02") == false && isConquering == false && dead == false)
+			if(skeletonAttackTimer == null && anims.IsPlaying("GetHit01") == false && anims.IsPlaying("GetHit02") == false && isConquering == false && dead == false)
 			{
 				RandomTimeForSkeletonAttacks();
-				StartCoroutine(skeletonRandomAttacks(randomTimeAttack));
+				skeletonAttackTimer = skeletonRandomAttacks(randomTimeAttack);
+				StartCoroutine(skeletonAttackTimer);
 			}
 
 			//safety
@@ -546,14 +551,15 @@ public class skeletonWarriorScript : MonoBehaviour
 
 			// A new knight swing is only scheduled when the previous one has finished and the
 			// knight is neither reacting to a hit, dead nor capturing.
-			if(knightAttackPlaying == false && 
+			if(knightAttackTimer == null && knightAttackPlaying == false && 
 				enemyDetectionScript.GetComponent<EnemyDetectorAI>().knightGO.GetComponent<Knight>().knightDead == false &&
 				knightAnims.IsPlaying("GetHitFromLeft") == false && 
 				knightAnims.IsPlaying("GetHitFromRight") == false && 
 				enemyDetectionScript.GetComponent<EnemyDetectorAI>().knightGO.GetComponent<Knight>().isConquering == false)
 			{
 				RandomTimeForKnightAttacks();
-				StartCoroutine(knightRandomAttacks(randomKnightTimeAttack));
+				knightAttackTimer = knightRandomAttacks(randomKnightTimeAttack);
+				StartCoroutine(knightAttackTimer);
 			}
 		}
 	}
@@ -763,8 +769,9 @@ public class skeletonWarriorScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Used against the crystal, archer and catapult. restartAttack stays false for the whole
-	/// swing, so Update cannot stack a second swing on top.
+	/// Used against the crystal, archer and catapult. The swing lasts as long as the clip
+	/// RandomAttack picks; restartAttack stays false for the whole swing, so Update cannot stack a
+	/// second swing on top.
 	/// </summary>
 	IEnumerator skeletonAttacks (float time)
 	{
@@ -779,14 +786,15 @@ public class skeletonWarriorScript : MonoBehaviour
 			// comes round.
 			yield return new WaitForSeconds(0.15f);
 			swordCollider.enabled = true;
-			yield return new WaitForSeconds(time - 0.15f);
+			yield return new WaitForSeconds(waitForAnim - 0.15f);
 			restartAttack = true;
 		}
 	}
 
 	/// <summary>
 	/// Enemy tiles are 1.95 units apart, so each walk moves the target exactly one tile toward
-	/// negative x.
+	/// negative x. When no step is taken, walkCoroutineActive is cleared so a later call can try
+	/// again.
 	/// </summary>
 	IEnumerator startWalking (float time)
 	{
@@ -806,6 +814,10 @@ public class skeletonWarriorScript : MonoBehaviour
 				StartCoroutine(TargetHasMoved());
 
 				walking = true;
+			}
+			else
+			{
+				walkCoroutineActive = false;
 			}
 		}
 	}
@@ -1065,6 +1077,7 @@ public class skeletonWarriorScript : MonoBehaviour
 	IEnumerator knightRandomAttacks(float time)
 	{
 		yield return new WaitForSeconds(time);
+		knightAttackTimer = null;
 
 		if(knightAttackPlaying == false && enemyDetectionScript.GetComponent<EnemyDetectorAI>().knightGO != null &&
 			enemyDetectionScript.GetComponent<EnemyDetectorAI>().knightGO.GetComponent<Knight>().knightDead == false &&
@@ -1072,7 +1085,8 @@ public class skeletonWarriorScript : MonoBehaviour
 		{
 			knightAttackPlaying = true;
 
-			StartCoroutine(knightAttackWait());
+			knightAttackSwing = knightAttackWait();
+			StartCoroutine(knightAttackSwing);
 		}
 	}
 
@@ -1138,6 +1152,7 @@ public class skeletonWarriorScript : MonoBehaviour
 	IEnumerator skeletonRandomAttacks(float time)
 	{
 		yield return new WaitForSeconds(time);
+		skeletonAttackTimer = null;
 
 		if(skeletonAttackPlaying == false)
 		{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -48,12 +49,75 @@ public class UnitTests : GameTest
 	}
 
 	[Fact]
+	public void ASkeletonQueuedBehindAnotherFollowsItDownTheLane()
+	{
+		Battle battle = StartBattle();
+		SpawnEvil(battle, battle.prefabs.skeleton, 0.97f);
+		skeletonWarriorScript behind = SpawnEvil(battle, battle.prefabs.skeleton, 2.92f).GetComponent<skeletonWarriorScript>();
+
+		Assert.True(Play.Until(() => behind.transform.position.x < 0.98f, 15f));
+	}
+
+	/// <summary>
+	/// When a unit starts a swing: watched each frame, a swing starts when one of the clips begins
+	/// or begins again.
+	/// </summary>
+	sealed class Swings
+	{
+		readonly Animation anims;
+		readonly string[] clips;
+		string clip;
+		float time;
+		public readonly List<float> starts = new List<float>();
+
+		public Swings(Component unit, params string[] clips)
+		{
+			anims = unit.GetComponent<Animation>();
+			this.clips = clips;
+		}
+
+		public void Watch()
+		{
+			string now = null;
+			float at = 0f;
+			foreach (string name in clips)
+			{
+				if (anims.IsPlaying(name))
+				{
+					now = name;
+					at = anims[name].time;
+				}
+			}
+			if (now != null && (now != clip || at < time))
+				starts.Add(Time.time);
+			clip = now;
+			time = at;
+		}
+
+		public float ShortestGap()
+		{
+			float gap = float.MaxValue;
+			for (int i = 1; i < starts.Count; i++)
+				gap = System.Math.Min(gap, starts[i] - starts[i - 1]);
+			return gap;
+		}
+
+		public float MeanGap()
+		{
+			return (starts[starts.Count - 1] - starts[0]) / (starts.Count - 1);
+		}
+	}
+
+	[Fact]
 	public void AKnightAndASkeletonTradeBlowsUntilOneDiesForTenPointsAndSinks()
 	{
 		Battle battle = StartBattle(2);
 		SpawnUnitsScript.mana = 100;
 		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
 		skeletonWarriorScript skeleton = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).GetComponent<skeletonWarriorScript>();
+		// The skeleton swings far more often, so here it comes wounded by three splashes.
+		for (int i = 0; i < 3; i++)
+			skeleton.SendMessage("OnTriggerEnter", Object.Instantiate(battle.prefabs.damageRangeGood, Vector3.down * 10f, Quaternion.identity).GetComponent<Collider>());
 		// Attack03 and Attack04 hurt too: their sword is out 0.25 s in, when the script checks.
 		Animation swings = skeleton.GetComponent<Animation>();
 		float health = 1f;
@@ -75,6 +139,56 @@ public class UnitTests : GameTest
 		Assert.Equal(-1, EvilWizard.spawnedSkeletons);
 		Assert.True(Play.Until(() => Find("Coin(Clone)") != null, 1f));
 		Assert.True(Play.Until(() => !skeleton, 5f));
+	}
+
+	[Fact]
+	public void InMeleeAKnightSwingsEveryTwoSecondsOrSoAndASkeletonPausesBetweenBlows()
+	{
+		Battle battle = StartBattle(2);
+		SpawnUnitsScript.mana = 100;
+		Knight knight = Summon(battle, 2, -0.98f).GetComponent<Knight>();
+		skeletonWarriorScript skeleton = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).GetComponent<skeletonWarriorScript>();
+		Swings knightSwings = new Swings(knight, "Attack 01", "Attack 02", "Attack 03");
+		Swings skeletonSwings = new Swings(skeleton, "Attack02", "Attack03", "Attack04");
+		Assert.True(Play.Until(() =>
+		{
+			knightSwings.Watch();
+			skeletonSwings.Watch();
+			return skeleton.dead || knight.knightDead;
+		}, 30f));
+
+		// A knight's swing comes 1.5 to 2.5 s after the last; a skeleton's 0.8 s clip is followed
+		// by a pause of 0.15 to 0.55 s, and by its whole hit reaction when it is struck.
+		Assert.True(knightSwings.starts.Count >= 2 && knightSwings.ShortestGap() >= 1.5f);
+		Assert.True(skeletonSwings.starts.Count >= 4 && skeletonSwings.MeanGap() >= 1.15f);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AgainstACrystalEachSwingPlaysItsWholeClip(bool skeletonAttacks)
+	{
+		Battle battle = StartBattle(2);
+		Component unit;
+		if (skeletonAttacks)
+		{
+			Summon(battle, 1, -0.98f);
+			unit = SpawnEvil(battle, battle.prefabs.skeleton, 0.97f).transform;
+		}
+		else
+		{
+			SpawnUnitsScript.mana = 100;
+			unit = Summon(battle, 2, -0.98f).transform;
+			SpawnEvil(battle, battle.prefabs.evilCrystal, 0.97f);
+		}
+		Swings swings = new Swings(unit, "Attack01", "Attack02", "Attack03", "Attack04", "Attack 01", "Attack 02", "Attack 03");
+		Play.Until(() =>
+		{
+			swings.Watch();
+			return false;
+		}, 6f);
+
+		Assert.True(swings.starts.Count >= 2 && swings.ShortestGap() >= 0.8f);
 	}
 
 	[Fact]
