@@ -278,45 +278,48 @@ public class PowerCrystal : MonoBehaviour {
 		}
 
 		if (FightModeScript.level >= 2 && FightModeScript.level <= 3) {
-			if (firstManaTimerGood == true) { //normal value is 5
-				constanstManaspawnTimeSkeleton = 5f;
-				if (SpawnUnitsScript.spawnedPowerCrystalsGood > 1) {
-					firstManaTimerGood = false;
+			// Each side's crystals follow their own side's count.
+			if (thisIsGoodPowerCrystal == true) {
+				if (firstManaTimerGood == true) { //normal value is 5
+					constanstManaspawnTimeSkeleton = 5f;
+					if (SpawnUnitsScript.spawnedPowerCrystalsGood > 1) {
+						firstManaTimerGood = false;
+					}
+				} else {
+					constanstManaspawnTimeSkeleton = 8f;
 				}
 			} else {
-				constanstManaspawnTimeSkeleton = 8f;
-			}
-
-			// This evil-side check runs after the good-side one and overwrites its value, so the
-			// evil crystal count decides the final delay on both sides.
-			if (firstManaTimerEvil == true) { //normal value is 5
-				constanstManaspawnTimeSkeleton = 5f;
-				if (EvilWizard.spawnedEvilCrystals > 1) {
-					firstManaTimerEvil = false;
+				if (firstManaTimerEvil == true) { //normal value is 5
+					constanstManaspawnTimeSkeleton = 5f;
+					if (EvilWizard.spawnedEvilCrystals > 1) {
+						firstManaTimerEvil = false;
+					}
+				} else {
+					constanstManaspawnTimeSkeleton = 8f;
 				}
-			} else {
-				constanstManaspawnTimeSkeleton = 8f;
 			}
 
 		}
 
 		if (FightModeScript.level >= 4) {
-			if (firstManaTimerGood == true) { //normal value is 5
-				constanstManaspawnTimeSkeleton = 5f;
-				if (SpawnUnitsScript.spawnedPowerCrystalsGood > 1) {
-					firstManaTimerGood = false;
+			if (thisIsGoodPowerCrystal == true) {
+				if (firstManaTimerGood == true) { //normal value is 5
+					constanstManaspawnTimeSkeleton = 5f;
+					if (SpawnUnitsScript.spawnedPowerCrystalsGood > 1) {
+						firstManaTimerGood = false;
+					}
+				} else {
+					constanstManaspawnTimeSkeleton = 12f;
 				}
 			} else {
-				constanstManaspawnTimeSkeleton = 12f;
-			}
-
-			if (firstManaTimerEvil == true) { //normal value is 5
-				constanstManaspawnTimeSkeleton = 5f;
-				if (EvilWizard.spawnedEvilCrystals > 1) {
-					firstManaTimerEvil = false;
+				if (firstManaTimerEvil == true) { //normal value is 5
+					constanstManaspawnTimeSkeleton = 5f;
+					if (EvilWizard.spawnedEvilCrystals > 1) {
+						firstManaTimerEvil = false;
+					}
+				} else {
+					constanstManaspawnTimeSkeleton = 12f;
 				}
-			} else {
-				constanstManaspawnTimeSkeleton = 12f;
 			}
 
 		}

@@ -34,10 +34,7 @@ public class ScrollNav : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        // Level is forced to 5 before the check below, so the level-5 limits are always the ones
-        // loaded.
-        FightModeScript.level = 5;
-        Cinematic.cinematicEnded = true;
+        // Only level 5 has scroll limits.
         print("level = " + FightModeScript.level);
         if (FightModeScript.level == 5)
         {

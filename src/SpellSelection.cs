@@ -15,10 +15,10 @@ public class SpellSelection : MonoBehaviour
 	
 	private int allPossibilitiesForSlot;
 	/// <summary>
-	/// Points at the slot being filled. The three private pickers set a spell ID and then move to
-	/// the next slot.
+	/// Points at the slot filled last. The three private pickers set a spell ID and move to the
+	/// next slot, which Update then fills.
 	/// </summary>
-	private int pickSpellForThisSlotNum = 1;
+	private int pickSpellForThisSlotNum = 0;
 	
 	
 	void Start() 

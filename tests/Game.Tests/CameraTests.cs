@@ -69,6 +69,8 @@ public class CameraTests : GameTest
 	[InlineData(1278f, 360f, 29.9f, 30f, 0f, 0f, 0)]
 	public void EdgeScrollingPansTheViewsUpToTheLimits(float mouseX, float mouseY, float startX, float limitX, float startZ, float limitZ, int axis)
 	{
+		// Only level 5 has scroll limits; the level and the intro are left as they are.
+		FightModeScript.level = 5;
 		Transform[] views = new Transform[5];
 		for (int i = 0; i < 5; i++)
 			views[i] = Build.Object("View" + i).At(startX, 10f, startZ).transform;
@@ -91,6 +93,6 @@ public class CameraTests : GameTest
 		float start = axis == 0 ? startX : startZ;
 		Assert.InRange(Mathf.Abs(position - start), Mathf.Abs(limit - start), Mathf.Abs(limit - start) + 0.11f);
 		Assert.Equal(views[0].position, views[4].position);
-		Assert.Equal(5, FightModeScript.level);
+		Assert.False(Cinematic.cinematicEnded);
 	}
 }

@@ -72,6 +72,23 @@ public class SpellTests : GameTest
 		Assert.Equal(spell == 4, SpawnUnitsScript.fireBallSelected);
 	}
 
+	[Fact]
+	public void PickedSpellsFillTheSlotsFromTheFirst()
+	{
+		Battle battle = StartBattle(3);
+		GameObject selection = GameObject.Find("SpellSelection");
+		selection.SendMessage("Knight");
+		Play.Frame();
+		selection.SendMessage("PowerCrystalSpell");
+		Play.Frame();
+		Assert.Equal(2, SpellSelection.slot01Selection);
+		Assert.Equal(1, SpellSelection.slot02Selection);
+
+		SpawnUnitsScript.mana = 100;
+		battle.slots[0].slot01();
+		Assert.Equal(2, battle.spawnUnits.spellNumber);
+	}
+
 	[Theory]
 	[InlineData(1, false)]
 	[InlineData(4, true)]
@@ -173,15 +190,16 @@ public class SpellTests : GameTest
 		Assert.Null(Find("ManaPickUp(Clone)"));
 	}
 
+	// A player's crystal follows the player's crystal count alone.
 	[Theory]
-	[InlineData(1, 0, 5f)]
-	[InlineData(2, 0, 5f)]
-	[InlineData(2, 2, 8f)]
-	[InlineData(4, 2, 12f)]
-	public void TheCrystalsManaIntervalFollowsTheLevelAndTheCrystalCounts(int level, int evilCrystals, float interval)
+	[InlineData(1, 2, 0, 5f)]
+	[InlineData(2, 1, 2, 5f)]
+	[InlineData(2, 2, 0, 8f)]
+	[InlineData(4, 2, 0, 12f)]
+	public void TheCrystalsManaIntervalFollowsTheLevelAndTheCrystalCounts(int level, int goodCrystals, int evilCrystals, float interval)
 	{
 		Battle battle = StartBattle(level);
-		SpawnUnitsScript.spawnedPowerCrystalsGood = 2;
+		SpawnUnitsScript.spawnedPowerCrystalsGood = goodCrystals;
 		EvilWizard.spawnedEvilCrystals = evilCrystals;
 		Object.Instantiate(battle.prefabs.goodCrystal, battle.Slab(-6.83f, 0f).transform.GetChild(0).position, Quaternion.identity);
 		Assert.True(Play.Until(() => Pickups() == 2, 20f));
