@@ -309,10 +309,15 @@ public class ArcherGetsHit : MonoBehaviour {
 
     /// <summary>
     /// Only reachable while the destroy button is active, because the layer is Ignore Raycast
-    /// otherwise; the unit leaves a mana pickup at height 2 and frees its slab at once.
+    /// otherwise; the unit leaves a mana pickup at height 2 and frees its slab at once. A dying
+    /// archer is left to its death.
     /// </summary>
     private void OnMouseDown()
     {
+        if (archerDead)
+        {
+            return;
+        }
         if (enemyDetectorEvilBridge != null)
         {
             enemyDetectorEvilBridge.GetComponent<EnemyDetectorAI>().attackArcher = false;

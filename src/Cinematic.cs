@@ -437,8 +437,10 @@ public class Cinematic : MonoBehaviour {
 		slabGoodDialUp = 0;
 		goodSlabCountDisplay.text = string.Empty;
 		perfectText.enabled = false;
+		lerpProgress = 0f;
 	}
     public void GetDark (){
+        lightIntensityTime = 0f;
         getDarkActive = true;
     }
 
@@ -631,7 +633,7 @@ public class Cinematic : MonoBehaviour {
 		if (growPerfectActive) {
 			lerpProgress += Time.deltaTime * 5f;
 			// At 5 per second, the PERFECT text grows from size 0 to 70 over about 0.2 s.
-			// lerpProgress is never reset here, so a later growth starts at full size.
+			// HideVictoryUI resets lerpProgress for the next victory.
 			perfectText.fontSize = (int) Mathf.Lerp (0f, 70f, lerpProgress);
 			if (lerpProgress >= 1){
 				growPerfectActive = false;

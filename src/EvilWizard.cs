@@ -175,6 +175,7 @@ public class EvilWizard : MonoBehaviour {
             {
                 Instantiate(explosionPrefab, fireBallClone.transform.position, explosionPrefab.transform.rotation);
                 Destroy(fireBallClone);
+                fireBallEvilCollision = false;
                 moveFireBallSpell = false;
             }
             // The collision flag is set elsewhere. It is cleared here so the next fireball does
@@ -846,8 +847,8 @@ public class EvilWizard : MonoBehaviour {
                     if (evilSlabs != null && evilSlabs.Length > 0)
                     {
                         evilSlabsMinusOne = evilSlabs.Length - 1;
-                        // With a single tile, Range(0, 0) returns 0.
-                        index = Random.Range(0, evilSlabsMinusOne);
+                        // With a single tile, Range(0, 1) returns 0.
+                        index = Random.Range(0, evilSlabs.Length);
                         currentSlab = evilSlabs[index];
 
                         if (currentSlab.GetComponent<SlabCollider>().occupied == false 

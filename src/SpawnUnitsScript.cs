@@ -91,6 +91,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				if(energyBallClone.transform.position==enemyPositionFireballAttack) {
 					Instantiate(explosionPrefab, energyBallClone.transform.position, explosionPrefab.transform.rotation);
 					Destroy(energyBallClone);
+					fireBallGoodCollision=false;
 					moveFireBallSpell=false;
 				}
 				// A collision flagged elsewhere explodes the ball at the hit point instead of at
