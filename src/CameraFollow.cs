@@ -25,9 +25,9 @@ public class CameraFollow : MonoBehaviour {
 		// Forcing y to 0 overrides the height offset, so the camera stays on the ground plane.
 		position.y = 0;
 
-		// Uses the fixed timestep, not the frame time, so with the default 0.02 and damping 15 the
-		// camera moves 30% of the gap each frame whatever the frame rate.
-		thisTransform.position = Vector3.Lerp (thisTransform.position, position, Time.fixedDeltaTime * damping);
+		// Scaled by the frame time, so with damping 15 the camera closes the gap at about the same
+		// speed whatever the frame rate (30% of it in a 0.02 s frame).
+		thisTransform.position = Vector3.Lerp (thisTransform.position, position, Time.deltaTime * damping);
 
 	}
 }

@@ -108,6 +108,8 @@ public class ControllerScript : MonoBehaviour
 			// On game over the ground below is found once (up to 30 units) and the hero is eased
 			// onto it.
 			if (!fireRay) {
+				// With no ground in reach the hero stays where it is.
+				groundPoint = transform.position;
 				if (Physics.Raycast(transform.position, -Vector3.up, out rayHitGround, 30)) {
 					groundPoint = rayHitGround.point;
 				}

@@ -20,10 +20,6 @@ public class NextEnvironmentPicker : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		generateScript = GameObject.Find ("GameManager").GetComponent<GenerateScript> ();
-		// Objects are placed before the gap choice, so isGap is still its inspector value in this
-		// call.
-		SpawnObjects (transform.position);
-
 
 		// Gaps are only possible while lastPFIdx is below 3; from then on the next piece always
 		// joins without a gap.
@@ -45,6 +41,8 @@ public class NextEnvironmentPicker : MonoBehaviour {
 			gapGO.SetActive (false);
 			spawnPos = noGapGO.transform.position; // get position for the next generation
 		}
+		// Objects are placed after the gap choice, so they know whether this piece has a gap.
+		SpawnObjects (transform.position);
 	}
 
 	void SpawnObjects(Vector3 _pos){
