@@ -549,8 +549,8 @@ public class skeletonWarriorScript : MonoBehaviour
 			// component.
 			knightAnims = enemyDetectionScript.GetComponent<EnemyDetectorAI>().knightGO.GetComponent<Animation>();
 
-			// A new knight swing is only scheduled when the previous one has finished and the
-			// knight is neither reacting to a hit, dead nor capturing.
+			// A new knight swing is only scheduled when none is pending, the previous one has
+			// finished and the knight is neither reacting to a hit, dead nor capturing.
 			if(knightAttackTimer == null && knightAttackPlaying == false && 
 				enemyDetectionScript.GetComponent<EnemyDetectorAI>().knightGO.GetComponent<Knight>().knightDead == false &&
 				knightAnims.IsPlaying("GetHitFromLeft") == false && 
