@@ -479,7 +479,7 @@ public class skeletonWarriorScript : MonoBehaviour
 			{
 				walkCoroutineActive = false;			
 
-				StartCoroutine(skeletonAttacks(waitForAnim));
+				StartCoroutine(skeletonAttacks());
 			}
 		}
 
@@ -496,7 +496,7 @@ public class skeletonWarriorScript : MonoBehaviour
 			if(restartAttack == true && conqueringSlabActive == false && walking == false)
 			{
 				walkCoroutineActive = false;
-				StartCoroutine(skeletonAttacks(waitForAnim));
+				StartCoroutine(skeletonAttacks());
 			}
 		}
 
@@ -513,7 +513,7 @@ public class skeletonWarriorScript : MonoBehaviour
 			if(restartAttack == true && conqueringSlabActive == false && walking == false)
 			{
 				walkCoroutineActive = false;
-				StartCoroutine(skeletonAttacks(waitForAnim));
+				StartCoroutine(skeletonAttacks());
 			}
 		}
 
@@ -773,7 +773,7 @@ public class skeletonWarriorScript : MonoBehaviour
 	/// RandomAttack picks; restartAttack stays false for the whole swing, so Update cannot stack a
 	/// second swing on top.
 	/// </summary>
-	IEnumerator skeletonAttacks (float time)
+	IEnumerator skeletonAttacks ()
 	{
 		if(dead == false)
 		{
