@@ -227,7 +227,7 @@ public class Cinematic : MonoBehaviour {
 	{
 		for(int i=0; i<dialogue.Length; i++){
 			dialogueIntroText += dialogue[i];
-			dialogueIntroTextDisplay.text = string.Empty + dialogueIntroText;
+			dialogueIntroTextDisplay.text = dialogueIntroText;
 			yield return new WaitForSeconds(0.05f);
 		}
 		if (animateTextStayLonger == true) {
@@ -249,7 +249,7 @@ public class Cinematic : MonoBehaviour {
 	}
 
 	void IntroText(string dialogue){
-		dialogueIntroTextDisplay.text = string.Empty + dialogue;
+		dialogueIntroTextDisplay.text = dialogue;
 	}
 
 	public void focalDistanceTweakShot01 (){
@@ -285,7 +285,7 @@ public class Cinematic : MonoBehaviour {
         animateTextStayLonger = true;
         stayTime = 2.3f;
         ShowIntroDialogue();
-        playerNameT.text = string.Empty + playerNameString;
+        playerNameT.text = "" + playerNameString;
         playerDialogue01.Play();
         IntroText("I shall defend these lands with my life!  Return to the shadows from whence you came!");
     }
@@ -348,7 +348,7 @@ public class Cinematic : MonoBehaviour {
 		if(FightModeScript.goodSlabsConquered < 20){
 			for(int i = 0; i < FightModeScript.goodSlabsConquered; i++){
 				slabGoodDialUp++;
-				goodSlabCountDisplay.text = string.Empty + slabGoodDialUp;
+				goodSlabCountDisplay.text = "" + slabGoodDialUp;
 				slabDialUpSFX.Play ();
 				yield return new WaitForSeconds (0.15f);
 				SpawnUnitsScript.score += 10;
@@ -356,13 +356,13 @@ public class Cinematic : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (0.15f);
 			// Rewrites the final total in case the counter and the real value differ.
-			goodSlabCountDisplay.text = string.Empty + FightModeScript.goodSlabsConquered;
+			goodSlabCountDisplay.text = "" + FightModeScript.goodSlabsConquered;
 			yield return new WaitForSeconds (0.1f);
 		}else{
 			slabDialUpSFX.Play ();
 			SpawnUnitsScript.score += 10 * FightModeScript.goodSlabsConquered;
 			SpawnUnitsScript.scoreDisplay.text = "Score: " + SpawnUnitsScript.score;
-			goodSlabCountDisplay.text = string.Empty + FightModeScript.goodSlabsConquered;
+			goodSlabCountDisplay.text = "" + FightModeScript.goodSlabsConquered;
 		}
 
 		// The perfect score thresholds depend on level: 8 slabs on levels 1 and 2, 24 on level 3,
@@ -418,7 +418,7 @@ public class Cinematic : MonoBehaviour {
 		// its first text write comes after its first yield or on the same frame.
 		StartCoroutine (CountManaAndSlabs());
 		evilSlabCountDisplay.enabled = true;
-		evilSlabCountDisplay.text = string.Empty + FightModeScript.evilSlabsConquered;
+		evilSlabCountDisplay.text = "" + FightModeScript.evilSlabsConquered;
 		extraManaCount.enabled = true;
 		coinCountText.enabled = true;
 	}
@@ -447,9 +447,9 @@ public class Cinematic : MonoBehaviour {
 	public void ShowDefeatUI(){
 		defeatBG.enabled = true;
 		goodSlabCountDisplay_Defeat.enabled = true;
-		goodSlabCountDisplay_Defeat.text = string.Empty + FightModeScript.goodSlabsConquered;
+		goodSlabCountDisplay_Defeat.text = "" + FightModeScript.goodSlabsConquered;
 		evilSlabCountDisplay_Defeat.enabled = true;
-		evilSlabCountDisplay_Defeat.text = string.Empty + FightModeScript.evilSlabsConquered;
+		evilSlabCountDisplay_Defeat.text = "" + FightModeScript.evilSlabsConquered;
 		restartButton_Defeat.enabled = true;
 	}
 
@@ -980,7 +980,7 @@ public class Cinematic : MonoBehaviour {
 		// restart follows.
 		SpawnUnitsScript.mana = 50;
 		SpawnUnitsScript.evilMana = 50;
-		SpawnUnitsScript.manaDisplayUI.text = string.Empty + SpawnUnitsScript.mana;
+		SpawnUnitsScript.manaDisplayUI.text = "" + SpawnUnitsScript.mana;
 		SpawnUnitsScript.chargePowerCrystalUI = false;
 		slot01Charger.fillAmount = 1f;
 		slot01Charger.enabled = false;
@@ -1098,7 +1098,7 @@ public class Cinematic : MonoBehaviour {
 			if(skipTips == true){
 				yield break;
 			}
-		dialogueText.text = string.Empty + "Use Power Crystals to collect mana.";	
+		dialogueText.text = "Use Power Crystals to collect mana.";	
 		spellBarOn();
 		arrowUI.enabled = true;	
 		}
@@ -1107,7 +1107,7 @@ public class Cinematic : MonoBehaviour {
         if (skipTips == false) {
             okButtonTutTips.enabled = true;
 			DialogueOn02 ();
-		dialogueText.text = string.Empty + "Keep it up!  Spawn a Knight with 100 mana.";
+		dialogueText.text = "Keep it up!  Spawn a Knight with 100 mana.";
             yield return new WaitForSeconds(5.5f);
 			if(skipTips == true){
 				yield break;
@@ -1129,7 +1129,7 @@ public class Cinematic : MonoBehaviour {
 			DialogueOn02 ();
 			arrowUI.enabled = true;
 			arrowUI.gameObject.GetComponent<Animation> ().Play ("Arrow02");
-			dialogueText.text = string.Empty + "Nice! Spawn the Knight on a clear path towards red squares.  With the 'X' icon you can remove units if needed.";
+			dialogueText.text = "Nice! Spawn the Knight on a clear path towards red squares.  With the 'X' icon you can remove units if needed.";
 			yield return new WaitForSeconds (7f);
 			if(skipTips == true){
 					yield break;
@@ -1143,7 +1143,7 @@ public class Cinematic : MonoBehaviour {
 			if (tappedKnight == false) {
 				okButtonTutTips.enabled = true;
 				DialogueOn02 ();
-				dialogueText.text = string.Empty + "The Knight will conquer enemy squares.  Conquer them all to win.";
+				dialogueText.text = "The Knight will conquer enemy squares.  Conquer them all to win.";
 				yield return new WaitForSeconds (10f);
 				if (skipTips == true) {
 					yield break;
@@ -1159,15 +1159,15 @@ public class Cinematic : MonoBehaviour {
 	}
 	void level02Tip () {
 			DialogueOn02 ();
-			dialogueText.text = string.Empty + "Use WASD keys to move the camera and get a better view.";
+			dialogueText.text = "Use WASD keys to move the camera and get a better view.";
 	}
 	void level03Tip () {
 			DialogueOn02 ();
-			dialogueText.text = string.Empty + "Use keys '1' to '6' to select spells quicker.  The 'x' key selects the destroy spell button.";
+			dialogueText.text = "Use keys '1' to '6' to select spells quicker.  The 'x' key selects the destroy spell button.";
 	}
 	void level04Tip (){
 		DialogueOn02 ();
-		dialogueText.text = string.Empty + "The more Power Crystals you have, the more mana you can collect.";
+		dialogueText.text = "The more Power Crystals you have, the more mana you can collect.";
 	}
 	void DialogueOn02(){
 		dialogueBG.enabled = true;

@@ -73,7 +73,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 		scoreDisplay = GameObject.Find("ScoreUI").GetComponent<Text>();
 		wizardAnims = wizardGood.GetComponent<Animation>();
 		manaDisplayUI = GameObject.Find("ManaText").GetComponent<Text>();
-		manaDisplayUI.text = string.Empty + mana;
+		manaDisplayUI.text = "" + mana;
 	}
 	
 	void Update () {
@@ -146,7 +146,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 			}
 		}
 		if(updateMana==true) {
-			manaDisplayUI.text = string.Empty + mana;	
+			manaDisplayUI.text = "" + mana;	
 			updateMana=false;
 		}
 		// Spell 4 is handled only on an enemy tap, and 6 does nothing, so tapping a slab with
@@ -160,7 +160,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				// Costs are power crystal 50, knight 100, archer 100, catapult 150 and fireball
 				// 200. For example, starting at 50 and summoning a knight leaves -50.
 				mana-=50;
-				manaDisplayUI.text = string.Empty + mana;
+				manaDisplayUI.text = "" + mana;
 				var casterCrystal = Instantiate(powerCrystalUnit, spawnPosition, powerCrystalUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
@@ -173,7 +173,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				spawnGoodUnits.Play();
 				randomSpawnAnim();
 				mana-=100;
-				manaDisplayUI.text = string.Empty + mana;
+				manaDisplayUI.text = "" + mana;
 				var casterKnight = Instantiate(knightUnit, spawnPosition, knightUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
@@ -186,7 +186,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				spawnGoodUnits.Play();
 				randomSpawnAnim();
 				mana-=100;
-				manaDisplayUI.text = string.Empty + mana;
+				manaDisplayUI.text = "" + mana;
 				var archer = Instantiate(archerUnit, spawnPosition, archerUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
@@ -199,7 +199,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				spawnGoodUnits.Play();
 				randomSpawnAnim();
 				mana-=150;
-				manaDisplayUI.text = string.Empty + mana;
+				manaDisplayUI.text = "" + mana;
 				//Catapult is bigger, so spawn him a bit to the right
 				var catapult = Instantiate(catapultUnit, new Vector3(spawnPosition.x+0.22f, spawnPosition.y, spawnPosition.z), catapultUnit.transform.rotation);
 				//Cancel selection after spawning one unit
@@ -221,7 +221,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 			//Fireball
 			case 4:
 				mana-=200;
-				manaDisplayUI.text = string.Empty + mana;
+				manaDisplayUI.text = "" + mana;
 				wizardAnims.Play("Fireball");
 				wizardAnims.PlayQueued("Idle01");
 				energyBallClone=Instantiate(energyBallPrefab, wizardStaff.position, energyBallPrefab.transform.rotation) as GameObject;
