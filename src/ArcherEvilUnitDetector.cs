@@ -61,7 +61,7 @@ public class ArcherEvilUnitDetector : MonoBehaviour {
 			archerAnims.Play("Fire02");
 			archerAnims.PlayQueued("Idle");
 			// The arrow takes the prefab's own rotation, not the spawn point's.
-			spawnedArrow = Instantiate(arrowPrefab, spawnArrowPos.position, arrowPrefab.transform.rotation) as GameObject;
+			spawnedArrow = Instantiate(arrowPrefab, spawnArrowPos.position, arrowPrefab.transform.rotation);
 			archerEvilGO.GetComponent<ProjectileSimulation>().Projectile = spawnedArrow.transform;
 			archerEvilGO.GetComponent<ProjectileSimulation>().startArrowCR = true;
 			

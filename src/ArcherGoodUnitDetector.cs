@@ -63,7 +63,7 @@ public class ArcherGoodUnitDetector : MonoBehaviour
             archerGoodGO.GetComponent<AudioSource>().Play();
             archerAnims.Play("FireUp02");
             archerAnims.PlayQueued("idle");
-            spawnedArrow = Instantiate(arrowBluePrefab, dummyBoneArrow.position, arrowBluePrefab.transform.rotation) as GameObject;
+            spawnedArrow = Instantiate(arrowBluePrefab, dummyBoneArrow.position, arrowBluePrefab.transform.rotation);
             archerGoodGO.GetComponent<ProjectileSimulation>().Projectile = spawnedArrow.transform;
             archerGoodGO.GetComponent<ProjectileSimulation>().startArrowCR = true;
 

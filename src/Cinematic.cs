@@ -209,9 +209,9 @@ public class Cinematic : MonoBehaviour {
         enemyDialogue02 = audioSourceList [3];
 		// The scene prefabs are cloned, and the clones are what VictoryGoodEnvironment destroys on
 		// a win. The originals are left in place.
-		evilMystFX_PrefabClone = Instantiate (evilMystFX_Prefab, evilMystFX_Prefab.transform.position, evilMystFX_Prefab.transform.rotation) as GameObject;
-		goodEnvironmentSparksFX_PrefabClone = Instantiate (goodEnvironmentSparksFX_Prefab, goodEnvironmentSparksFX_Prefab.transform.position, Quaternion.identity) as GameObject;
-		evilEnvironmentSparksFX_PrefabClone = Instantiate (evilEnvironmentSparksFX_Prefab, evilEnvironmentSparksFX_Prefab.transform.position, Quaternion.identity) as GameObject;
+		evilMystFX_PrefabClone = Instantiate (evilMystFX_Prefab, evilMystFX_Prefab.transform.position, evilMystFX_Prefab.transform.rotation);
+		goodEnvironmentSparksFX_PrefabClone = Instantiate (goodEnvironmentSparksFX_Prefab, goodEnvironmentSparksFX_Prefab.transform.position, Quaternion.identity);
+		evilEnvironmentSparksFX_PrefabClone = Instantiate (evilEnvironmentSparksFX_Prefab, evilEnvironmentSparksFX_Prefab.transform.position, Quaternion.identity);
         evilWizAnims = evilWizard.GetComponent<Animation>();
         // Emission begins off and is only turned on by MagicBallOn_* or magicHandFX.
         magicBallFX_BlueWiz.GetComponent<ParticleSystem>().enableEmission = false;
@@ -566,7 +566,7 @@ public class Cinematic : MonoBehaviour {
         spellBarOff();
         wizardAnims.Play("VictoryFireball");
         yield return new WaitForSeconds(0.3f);
-        fireBallGoodClone = Instantiate(fireBallGoodFX, fireBallGoodPos.position, fireBallGoodFX.transform.rotation) as GameObject;
+        fireBallGoodClone = Instantiate(fireBallGoodFX, fireBallGoodPos.position, fireBallGoodFX.transform.rotation);
         moveFireBallGood = true;
         wizardAnims.PlayQueued("VictoryLoop");
     }
@@ -575,7 +575,7 @@ public class Cinematic : MonoBehaviour {
         spellBarOff();
         arrowUI.enabled = false;
         yield return new WaitForSeconds(0.45f);
-        fireBallEvilClone = Instantiate(fireBallEvilFX, fireBallEvilFX.transform.position, fireBallEvilFX.transform.rotation) as GameObject;
+        fireBallEvilClone = Instantiate(fireBallEvilFX, fireBallEvilFX.transform.position, fireBallEvilFX.transform.rotation);
         evilWizAnims.Play("FireBall_Center");
         evilWizAnims.PlayQueued("VictoryLoop");
         // Stops the evil wizard from spawning or idling while the defeat sequence plays.
@@ -589,10 +589,10 @@ public class Cinematic : MonoBehaviour {
 	}
 	private void VictoryGoodEnvironment(){
 		if(evilEnvironmentSparksFX_PrefabClone != null){
-			Destroy(evilEnvironmentSparksFX_PrefabClone.gameObject);
+			Destroy(evilEnvironmentSparksFX_PrefabClone);
 		}
 		if(evilMystFX_PrefabClone != null){
-			Destroy(evilMystFX_PrefabClone.gameObject);		
+			Destroy(evilMystFX_PrefabClone);		
 		}
 	}
 	private void VictoryFinalShot(){
@@ -814,7 +814,7 @@ public class Cinematic : MonoBehaviour {
 			if(moveFireBallGood == true && fireBallGoodClone != null){
 				// Moves 10 units per second along the fireball's local left. The 8.72 x threshold
 				// marks where it reaches the evil wizard.
-				fireBallGoodClone.gameObject.transform.Translate(Vector3.left/10 * 100 * Time.deltaTime);
+				fireBallGoodClone.transform.Translate(Vector3.left/10 * 100 * Time.deltaTime);
                 if(fireBallGoodClone.transform.position.x >= 8.72f && fireBallGoodClone != null){
                     evilWizard.GetComponent<EvilWizard>().spawn = false;
                     evilWizard.GetComponent<EvilWizard>().startIdles = false;
@@ -825,13 +825,13 @@ public class Cinematic : MonoBehaviour {
 					// victory camera shot.
 					ClearUnitsAndSlabs();
 					Instantiate(VictoryGoodExplosion, VictoryGoodExplosion.transform.position, Quaternion.identity);
-					Destroy(fireBallGoodClone.gameObject);
+					Destroy(fireBallGoodClone);
 					moveFireBallGood = false;
 				}
             }
 
             if (moveFireBallEvil == true && fireBallEvilClone != null){
-                fireBallEvilClone.gameObject.transform.Translate(Vector3.left/10 * 100 * Time.deltaTime);
+                fireBallEvilClone.transform.Translate(Vector3.left/10 * 100 * Time.deltaTime);
                 // The evil fireball is aimed the other way, so impact is at x of -9.36 or less, at
                 // the player wizard.
                 if(fireBallEvilClone.transform.position.x <= -9.36f && fireBallEvilClone != null){
@@ -840,7 +840,7 @@ public class Cinematic : MonoBehaviour {
                     ClearUnitsAndSlabs();
                     StartCoroutine(HideWizard());
                     Instantiate(VictoryEvilExplosion, VictoryEvilExplosion.transform.position, Quaternion.identity);
-                    Destroy(fireBallEvilClone.gameObject);
+                    Destroy(fireBallEvilClone);
                     moveFireBallEvil = false;
                 }
             }
@@ -900,7 +900,7 @@ public class Cinematic : MonoBehaviour {
             if (restart == true) {
                 // The transition explosion is kept in transExplosion so RestartLevel can remove it
                 // when the retry came from defeat.
-                transExplosion = Instantiate(VictoryGoodExplosion, restartExplosionPos.position, Quaternion.identity) as GameObject; 
+                transExplosion = Instantiate(VictoryGoodExplosion, restartExplosionPos.position, Quaternion.identity); 
 				StartCoroutine (RestartLevel());
                 restart = false;
             }

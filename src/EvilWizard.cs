@@ -155,7 +155,7 @@ public class EvilWizard : MonoBehaviour {
             SpawnUnitsScript.evilMana -= 200;
             evilWizAnims.Play("FireBall_Center");
             evilWizAnims.PlayQueued("Idle01");
-            fireBallClone = Instantiate(fireBallPrefab, wizardStaff.position, fireBallPrefab.transform.rotation) as GameObject;
+            fireBallClone = Instantiate(fireBallPrefab, wizardStaff.position, fireBallPrefab.transform.rotation);
             moveFireBallSpell = true;
             // ChargeFireBall clears fireBallCharged straight away, so this block cannot run again
             // for 30 seconds.
@@ -537,8 +537,8 @@ public class EvilWizard : MonoBehaviour {
 
             RandomCastSpellAnim();
 
-            var targetLocation = emergencySlab.transform.GetChild(0).gameObject.transform.position;
-            GameObject Clone = Instantiate(skeletonWarrior, targetLocation, skeletonWarrior.transform.rotation) as GameObject;
+            var targetLocation = emergencySlab.transform.GetChild(0).position;
+            Instantiate(skeletonWarrior, targetLocation, skeletonWarrior.transform.rotation);
 
             StartCoroutine(chargeSkeletonWarrior());
             skeletonCharged = false;
@@ -959,7 +959,7 @@ public class EvilWizard : MonoBehaviour {
     /// </summary>
     void SpawnCrystalRepeatChunk()
     {
-        var targetLocation = currentSlab.transform.GetChild(0).gameObject.transform.position;
+        var targetLocation = currentSlab.transform.GetChild(0).position;
         RandomCastSpellAnim();
         spawnEvilUnits.Play();
 
@@ -1007,9 +1007,9 @@ public class EvilWizard : MonoBehaviour {
 
                 RandomCastSpellAnim();
 
-                var targetLocation = currentSlab.transform.GetChild(0).gameObject.transform.position;
+                var targetLocation = currentSlab.transform.GetChild(0).position;
 
-                GameObject Clone = Instantiate(skeletonWarrior, targetLocation, skeletonWarrior.transform.rotation) as GameObject;
+                Instantiate(skeletonWarrior, targetLocation, skeletonWarrior.transform.rotation);
 
                 StartCoroutine(SpawnBreak());
                 spawningSkeletonWarrior = false;
@@ -1314,9 +1314,9 @@ public class EvilWizard : MonoBehaviour {
             RandomCastSpellAnim();
             
 
-            var targetLocation = currentSlab.transform.GetChild(0).gameObject.transform.position;
+            var targetLocation = currentSlab.transform.GetChild(0).position;
 
-            GameObject Clone = Instantiate(skeletonArcher, targetLocation, skeletonArcher.transform.rotation) as GameObject;
+            Instantiate(skeletonArcher, targetLocation, skeletonArcher.transform.rotation);
 
             StartCoroutine(SpawnBreak());
 
@@ -1359,9 +1359,9 @@ public class EvilWizard : MonoBehaviour {
                         spawnEvilUnits.Play();
                         RandomCastSpellAnim();
 
-                        var targetLocation = currentSlab.transform.GetChild(0).gameObject.transform.position;
+                        var targetLocation = currentSlab.transform.GetChild(0).position;
 
-                        GameObject Clone = Instantiate(catapultSnakeEvil, targetLocation, catapultSnakeEvil.transform.rotation) as GameObject;
+                        Instantiate(catapultSnakeEvil, targetLocation, catapultSnakeEvil.transform.rotation);
 
                         StartCoroutine(SpawnBreak());
                         catapultCharged = false;

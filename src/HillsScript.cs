@@ -25,7 +25,7 @@ public class HillsScript : MonoBehaviour {
 		spawnHillPos.y = 0;
 		// Requires the parent to be named exactly "Mountain1" or "Mountain2"; any other name moves
 		// Mountain1.
-		if (transform.parent.gameObject.gameObject.name == "Mountain1") {
+		if (transform.parent.name == "Mountain1") {
 			mountain2.transform.position = spawnHillPos;
 		
 		} else {

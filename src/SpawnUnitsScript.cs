@@ -161,7 +161,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				// 200. For example, starting at 50 and summoning a knight leaves -50.
 				mana-=50;
 				manaDisplayUI.text = "" + mana;
-				var casterCrystal = Instantiate(powerCrystalUnit, spawnPosition, powerCrystalUnit.transform.rotation);
+				Instantiate(powerCrystalUnit, spawnPosition, powerCrystalUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
 				chargePowerCrystalUI=true;
@@ -174,7 +174,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				randomSpawnAnim();
 				mana-=100;
 				manaDisplayUI.text = "" + mana;
-				var casterKnight = Instantiate(knightUnit, spawnPosition, knightUnit.transform.rotation);
+				Instantiate(knightUnit, spawnPosition, knightUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
 				chargeKnightUI=true;
@@ -187,7 +187,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				randomSpawnAnim();
 				mana-=100;
 				manaDisplayUI.text = "" + mana;
-				var archer = Instantiate(archerUnit, spawnPosition, archerUnit.transform.rotation);
+				Instantiate(archerUnit, spawnPosition, archerUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
 				chargeArcherUI=true;
@@ -201,7 +201,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				mana-=150;
 				manaDisplayUI.text = "" + mana;
 				//Catapult is bigger, so spawn him a bit to the right
-				var catapult = Instantiate(catapultUnit, new Vector3(spawnPosition.x+0.22f, spawnPosition.y, spawnPosition.z), catapultUnit.transform.rotation);
+				Instantiate(catapultUnit, new Vector3(spawnPosition.x+0.22f, spawnPosition.y, spawnPosition.z), catapultUnit.transform.rotation);
 				//Cancel selection after spawning one unit
 				spellNumber=0;
 				chargeCatapultUI=true;
@@ -224,7 +224,7 @@ public class SpawnUnitsScript : MonoBehaviour {
 				manaDisplayUI.text = "" + mana;
 				wizardAnims.Play("Fireball");
 				wizardAnims.PlayQueued("Idle01");
-				energyBallClone=Instantiate(energyBallPrefab, wizardStaff.position, energyBallPrefab.transform.rotation) as GameObject;
+				energyBallClone=Instantiate(energyBallPrefab, wizardStaff.position, energyBallPrefab.transform.rotation);
 				moveFireBallSpell=true;
 				//Cancel selection after casting the spell
 				spellNumber=0;
