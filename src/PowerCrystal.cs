@@ -16,7 +16,7 @@ public class PowerCrystal : MonoBehaviour {
 	/// <summary>
 	/// Counts down in seconds to the next mana spawn; constantManaSpawn resets it by level.
 	/// </summary>
-	private float constanstManaspawnTimeSkeleton = 6f; //6 seconds is original
+	private float manaSpawnTimer = 6f; //6 seconds is original
 
 	public GameObject mana;
 	public GameObject crystalPop;
@@ -136,14 +136,14 @@ public class PowerCrystal : MonoBehaviour {
 			}
 		}
 
-		constanstManaspawnTimeSkeleton -= Time.deltaTime;
+		manaSpawnTimer -= Time.deltaTime;
 		if (anims.IsPlaying ("Spawn") == false) {
 			anims.Play ("Idle");
 		}
 
 		// Stays at or below zero until constantManaSpawn resets it, so the spawn happens once per
 		// countdown.
-		if (constanstManaspawnTimeSkeleton <= 0f) {
+		if (manaSpawnTimer <= 0f) {
 			constantManaSpawn ();
 		}
 
@@ -274,28 +274,28 @@ public class PowerCrystal : MonoBehaviour {
 
 		//Edit this to vary mana spawn rates
 		if (FightModeScript.level == 1) { //normal value is 5
-			constanstManaspawnTimeSkeleton = 5f;
+			manaSpawnTimer = 5f;
 		}
 
 		if (FightModeScript.level >= 2 && FightModeScript.level <= 3) {
 			// Each side's crystals follow their own side's count.
 			if (thisIsGoodPowerCrystal == true) {
 				if (firstManaTimerGood == true) { //normal value is 5
-					constanstManaspawnTimeSkeleton = 5f;
+					manaSpawnTimer = 5f;
 					if (SpawnUnitsScript.spawnedPowerCrystalsGood > 1) {
 						firstManaTimerGood = false;
 					}
 				} else {
-					constanstManaspawnTimeSkeleton = 8f;
+					manaSpawnTimer = 8f;
 				}
 			} else {
 				if (firstManaTimerEvil == true) { //normal value is 5
-					constanstManaspawnTimeSkeleton = 5f;
+					manaSpawnTimer = 5f;
 					if (EvilWizard.spawnedEvilCrystals > 1) {
 						firstManaTimerEvil = false;
 					}
 				} else {
-					constanstManaspawnTimeSkeleton = 8f;
+					manaSpawnTimer = 8f;
 				}
 			}
 
@@ -304,21 +304,21 @@ public class PowerCrystal : MonoBehaviour {
 		if (FightModeScript.level >= 4) {
 			if (thisIsGoodPowerCrystal == true) {
 				if (firstManaTimerGood == true) { //normal value is 5
-					constanstManaspawnTimeSkeleton = 5f;
+					manaSpawnTimer = 5f;
 					if (SpawnUnitsScript.spawnedPowerCrystalsGood > 1) {
 						firstManaTimerGood = false;
 					}
 				} else {
-					constanstManaspawnTimeSkeleton = 12f;
+					manaSpawnTimer = 12f;
 				}
 			} else {
 				if (firstManaTimerEvil == true) { //normal value is 5
-					constanstManaspawnTimeSkeleton = 5f;
+					manaSpawnTimer = 5f;
 					if (EvilWizard.spawnedEvilCrystals > 1) {
 						firstManaTimerEvil = false;
 					}
 				} else {
-					constanstManaspawnTimeSkeleton = 12f;
+					manaSpawnTimer = 12f;
 				}
 			}
 
