@@ -6,9 +6,8 @@ using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Drives the intro cinematic, victory and defeat sequences, WASD camera moves, tutorial tips and
-/// the level reset. Many public methods take no callers in this file, so they are most likely
-/// reached as animation events or UI button handlers, and renaming them would break those links
-/// silently.
+/// the level reset. Many of its methods have no callers in code: the clips' animation events and
+/// the UI buttons reach them by name, so renaming one breaks that link silently.
 /// </summary>
 public class Cinematic : MonoBehaviour {
 
@@ -851,7 +850,7 @@ public class Cinematic : MonoBehaviour {
             }
 			//Player wins Cinematic
 			if (victory == true) {
-                // victory and defeat are one-shot triggers, presumably set elsewhere. They are
+                // victory and defeat are one-shot triggers set by FightModeScript. They are
                 // cleared here so the sequence starts only once.
                 menuButton.enabled = false;
 				GetComponent<Animation> ().Play ("VictoryLvl01");

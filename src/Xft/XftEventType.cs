@@ -1,6 +1,6 @@
 namespace Xft
 {
-#region ÖØÊÂ¼þ
+#region Event types
     /// <summary>
     /// Members after CameraShake number implicitly, so new entries belong at the end.
     /// </summary>
